@@ -1,0 +1,16 @@
+using EllieMae.Encompass.BusinessObjects.Loans;
+using System.Windows.Forms;
+
+namespace A
+{
+    public partial class V : Form
+    {
+        private Button btnClose;
+        private Button btnExport;
+        private ListView lvChanges;
+        private ColumnHeader colTitle;
+        private ColumnHeader colDescription;
+        private ColumnHeader colChanges;
+        private System.Windows.Forms.Timer tmrResize;  // for pause between resizes
+    }
+}

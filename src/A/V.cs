@@ -1,0 +1,236 @@
+using EllieMae.Encompass.BusinessObjects.Loans;
+using EllieMae.Encompass.Client;
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace A
+{
+    public partial class V : Form
+    {
+        private X changes = null;     // object of changes
+        private string title = "";
+        private System.ComponentModel.IContainer components = null;
+
+        public V()
+        {
+            InitializeComponent();
+        }
+
+        public V(X changes, string title)
+        {
+            this.changes = changes;      // changes
+            this.title = title;
+
+            InitializeComponent();
+        }
+
+        private void V_Load(object sender, EventArgs e)
+        {
+            try
+            {
+                Text = title;
+                L.C(this);
+
+                if (changes == null)
+                {
+                    // form didn't open properly
+                    Close();
+                    return;
+                }
+
+                // add items 
+
+                List<X.R> list = new List<X.R>();
+
+                foreach (string key in changes.ct.Keys)
+                {
+                    X.R change = changes.ct[key];
+                    list.Add(change);
+                }
+
+                // Items come from a keyed collection whose order is not relied on; sorting fixes
+                // the row order.
+                list.Sort(X.R.C);
+
+                HS updater = new HS(this.lvChanges);
+
+                try
+                {
+                    lvChanges.Items.Clear();
+
+                    foreach (X.R change in list)
+                    {
+                        ListViewItem item = new ListViewItem(new string[] { change.S, change.V, change.C() });
+
+                        int intNewIndex = lvChanges.Items.Count;
+                        // Tag holds the row's insertion position as text, taken before Add, so the
+                        // first row is "0".
+                        item.Tag = intNewIndex.ToString();
+                        NS.C(item, lvChanges.Items.Count);
+
+                        lvChanges.Items.Add(item);
+                    }
+                }
+                finally { updater.Dispose(); }
+
+                ResizeColumns();
+
+                btnExport.Enabled = (lvChanges.Items.Count > 0);
+            }
+            catch (Exception ex)
+            {
+                NS.alx("Error: " + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Restarting the timer delays resizing until resize events stop for one interval, so
+        /// dragging does not reflow columns on each step.
+        /// </summary>
+        private void lvChanges_Resize(object sender, EventArgs e)
+        {
+            tmrResize.Enabled = false;
+            tmrResize.Enabled = true;
+        }
+
+        private void tmrResize_Tick(object sender, EventArgs e)
+        {
+            tmrResize.Enabled = false;  // turn off
+            ResizeColumns();
+        }
+
+        private void ResizeColumns()
+        {
+            // A minimized window reports a tiny list width, which would squash every column to its
+            // 20 pixel minimum.
+            if (WindowState == FormWindowState.Minimized)
+            {
+                return;
+            }
+
+            int totalWidth = colTitle.Width + colDescription.Width + colChanges.Width;
+            int listWidth = lvChanges.Size.Width;   // width for listview
+            // Changes keeps its width; Title is scaled and Description takes the rest. Example:
+            // list 788, columns 300+300+140=740 gives ratio 648/740, Title 262 and Description
+            // 386.
+            if (totalWidth != listWidth)
+            {
+                lvChanges.BeginUpdate();
+                listWidth -= colChanges.Width;
+
+                // Floor on the divisor, so zero or near-zero column widths cannot blow up the
+                // ratio.
+                if (totalWidth < 10) totalWidth = 10;  // prevent divide by zero
+
+                double ratio = (1.0 * listWidth) / totalWidth;
+                int w = (int)(ratio * colTitle.Width);
+                // Keeps Title visible when the list becomes very narrow.
+                if (w < 20) w = 20;
+                colTitle.Width = w;
+
+                colDescription.Width = listWidth - colTitle.Width;
+
+                lvChanges.EndUpdate();
+            }
+        }
+
+        private void btnClose_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(V));
+
+            this.btnClose = new System.Windows.Forms.Button();
+            this.btnExport = new System.Windows.Forms.Button();
+            this.lvChanges = new System.Windows.Forms.ListView();
+            this.colTitle = new System.Windows.Forms.ColumnHeader();
+            this.colDescription = new System.Windows.Forms.ColumnHeader();
+            this.colChanges = new System.Windows.Forms.ColumnHeader();
+            this.tmrResize = new System.Windows.Forms.Timer(components); // for pause between resizes
+
+            this.SuspendLayout();
+
+            this.btnClose.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
+            this.btnClose.Location = new System.Drawing.Point(698, 538);
+            this.btnClose.Name = "btnClose";
+            this.btnClose.Size = new System.Drawing.Size(92, 26);
+            this.btnClose.TabIndex = 2;
+            this.btnClose.Text = "Close";
+            this.btnClose.UseVisualStyleBackColor = true;
+            this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
+
+            this.btnExport.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
+            this.btnExport.Image = ((System.Drawing.Image)(resources.GetObject("btnExport.Image")));
+            this.btnExport.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.btnExport.Location = new System.Drawing.Point(600, 538);
+            this.btnExport.Name = "btnExport";
+            this.btnExport.Padding = new System.Windows.Forms.Padding(2, 0, 0, 0);
+            this.btnExport.Size = new System.Drawing.Size(92, 26);
+            this.btnExport.TabIndex = 1;
+            this.btnExport.Text = "   Export";
+            this.btnExport.UseVisualStyleBackColor = true;
+            this.btnExport.Click += new System.EventHandler(this.H);
+
+            this.lvChanges.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+            
+            this.lvChanges.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
+            this.colTitle,
+            this.colDescription,
+            this.colChanges});
+            this.lvChanges.FullRowSelect = true;
+            this.lvChanges.GridLines = true;
+            this.lvChanges.Location = new System.Drawing.Point(2, 2);
+            this.lvChanges.Name = "lvChanges";
+            this.lvChanges.Size = new System.Drawing.Size(788, 533);
+            this.lvChanges.TabIndex = 0;
+            this.lvChanges.UseCompatibleStateImageBehavior = false;
+            this.lvChanges.View = System.Windows.Forms.View.Details;
+            this.lvChanges.Resize += new System.EventHandler(this.lvChanges_Resize);
+
+            this.colTitle.Text = "Title";
+            this.colTitle.Width = 300;
+
+            this.colDescription.Text = "Description";
+            this.colDescription.Width = 300;
+
+            this.colChanges.Text = "Changes";
+            this.colChanges.Width = 140;
+
+            this.tmrResize.Tick += new System.EventHandler(this.tmrResize_Tick);
+
+            this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 15F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(792, 566);
+            this.Controls.Add(this.btnClose);
+            this.Controls.Add(this.btnExport);
+            this.Controls.Add(this.lvChanges);
+            this.Font = new System.Drawing.Font("Arial", 8.5F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.MaximizeBox = false;
+            this.Name = "FrmChangedDocsOrConds";
+            this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.Text = "DYNAMIC";
+            this.Load += new System.EventHandler(this.V_Load);
+
+            this.ResumeLayout(false);
+        }
+    }
+}

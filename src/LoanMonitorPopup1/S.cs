@@ -1,0 +1,126 @@
+using EllieMae.Encompass.Automation;
+using EllieMae.Encompass.BusinessObjects.Loans.Logging;
+using EllieMae.Encompass.Client;
+using EllieMae.Encompass.ComponentModel;
+using System;
+using System.Linq;
+
+namespace LoanMonitorPopup1
+{
+    [EllieMae.Encompass.ComponentModel.Plugin]
+    public class EncompassPlugin
+    {
+        private A.S monitor = null;
+
+        public EncompassPlugin()
+        {
+            monitor = new A.S();
+        }
+    }
+}
+
+// ---------------------------------------------------------
+
+namespace A
+{
+    public class S
+    {
+        private W watcher = null;
+
+        public S()
+        {
+            // The form active while the plugin loads becomes the owner window for later messages;
+            // if none is active the monitor never starts.
+            j = System.Windows.Forms.Form.ActiveForm;
+
+            if (j == null)
+            {
+                NS.alx("LoanMonitorPopup1 cannot start.  Cannot resolve main Encompass Window.  Please contact IT Support.");
+                return;
+            }
+
+            // check for log file
+            if (LogFileExists())
+            {
+                Start();
+            }
+        }
+
+        public static System.Windows.Forms.Form j = null;  // Window messages display from
+
+        private void Start()
+        {
+            Session session = EncompassApplication.Session;
+            string server = US.aml(session);
+
+            // A session on the local server is skipped without any message.
+            if (string.Equals(server, "LOCAL", StringComparison.OrdinalIgnoreCase))
+            {
+                return;
+            }
+
+            string licenseError = US.amm(session, server);
+
+            // license is valid
+            if (licenseError == null)
+            {
+                EncompassApplication.LoanOpened += new EventHandler(OnLoanOpened);
+                EncompassApplication.LoanClosing += new EventHandler(OnLoanClosing);
+                return;
+            }
+
+            // The license prompt only appears when this check passes; otherwise a failed license
+            // ends startup silently.
+            if (EV.S(LZ.C()))
+            {
+                System.Windows.Forms.DialogResult result = NS.aly(
+                    "LoanMonitorPopup1 cannot start.\r\n\r\n" +
+                    licenseError +
+                    "\r\n\r\nEnter new license key?");
+
+                if (result == System.Windows.Forms.DialogResult.Yes)
+                {
+                    IS licenseInput = new IS(EncompassApplication.Session);
+                    XZ.C(licenseInput, TZ.C());
+                    // Recursion repeats the check after a new key, and the user can loop here
+                    // until the key is valid or they answer No.
+                    Start(); // redo check after input key
+                }
+            }
+        }
+
+        private bool LogFileExists()
+        {
+            return (System.IO.File.Exists("C:\\EncompassLog\\LoanMonitor.txt"));
+        }
+
+        private void OnLoanOpened(object sender, EventArgs e)
+        {
+            // Checked again per loan, so deleting the file stops monitoring new loans without a
+            // restart.
+            if (LogFileExists())
+            {
+                if (EncompassApplication.CurrentLoan != null)
+                {
+                    // Only one watcher is held; opening a loan without a close in between replaces
+                    // it without releasing the old one.
+                    watcher = new W(EncompassApplication.CurrentLoan);
+                    UZ.C(watcher);
+                }
+            }
+        }
+
+        private void OnLoanClosing(object sender, EventArgs e)
+        {
+            // release watcher when the loan closes
+            if (watcher != null)
+            {
+                // Each release step is guarded on its own so that a failure in one still lets the
+                // other run and the field be cleared.
+                try { GZ.C(watcher); } catch { }
+                try { watcher.Dispose(); } catch { }
+                watcher = null;
+            }
+        }
+    }
+}
