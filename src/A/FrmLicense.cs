@@ -188,7 +188,7 @@ namespace A
 		#region private void linkTrial_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		private void linkTrial_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e) {
             string s = null;
-            using (new WaitCursor(this, this.linkTrial))
+            using (new AS(this, this.linkTrial))
             {
                 try {
                     LicenseRequest frm = new LicenseRequest(this.Session);
@@ -199,7 +199,7 @@ namespace A
                     }
                 }
                 catch (Exception ex) {
-                    Misc.ShowError("ERROR: " + ex.ToString());
+                    NS.showErrorAlert("ERROR: " + ex.ToString());
                 }
             }
 
@@ -213,7 +213,7 @@ namespace A
 		#region private void linkForgot_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		private void linkForgot_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e) {
             string s = null;
-            using (new WaitCursor(this, this.linkForgot))
+            using (new AS(this, this.linkForgot))
             {
                 try {
                     LicenseRequest frm = new LicenseRequest(this.Session);
@@ -224,7 +224,7 @@ namespace A
                     }
                 }
                 catch (Exception ex) {
-                    Misc.ShowError("ERROR: " + ex.ToString());
+                    NS.showErrorAlert("ERROR: " + ex.ToString());
                 }
             }
 
@@ -244,7 +244,7 @@ namespace A
 
 		#region private void linkPayment_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		private void linkPayment_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e) {
-            Process.Start("https://www.license-vendor.example/Payments/LicenseExtension?Key=" + Misc.UrlEncode(this.txtLicenseKey.Text.Trim()));
+            Process.Start("https://www.license-vendor.example/Payments/LicenseExtension?Key=" + NS.encodeString(this.txtLicenseKey.Text.Trim()));
         }
 		#endregion
 
@@ -260,7 +260,7 @@ namespace A
 		#region private void btnSave_Click(object sender, System.EventArgs e)
 		private void btnSave_Click(object sender, System.EventArgs e) {
             try {
-                using (new WaitCursor(this, this.btnSave)) {
+                using (new AS(this, this.btnSave)) {
                     string s = this.txtLicenseKey.Text.Trim();
                     if (string.Equals(s, "LOCAL", StringComparison.OrdinalIgnoreCase)) {
                         // update local file
@@ -269,10 +269,10 @@ namespace A
                         if (File.Exists(localPath) == false) {
                             try {
                                 // create file
-                                string directoryPath = Misc.GetDirectoryName(localPath);
+                                string directoryPath = Path.GetDirectoryName(localPath);
                                 if (Directory.Exists(directoryPath) == false)
                                     Directory.CreateDirectory(directoryPath);
-                                Misc.WriteFile(localPath, "");
+                                NS.writeFile(localPath, "");
                                 this.License_Key = "Enter Local License Key";
                                 this.FrmLicense_Load();
                                 return;
@@ -286,7 +286,7 @@ namespace A
                     // validate license key
                     string message = LicenseManager.ValidateLicenseKey(this.Session, s);
                     if (message != null) {
-                        Misc.ShowError(message);
+                        NS.showErrorAlert(message);
                         return;
                     }
 
@@ -295,7 +295,7 @@ namespace A
                 }
             }
             catch (Exception ex) {
-                Misc.ShowError("Error: " + ex.ToString());
+                NS.showErrorAlert("Error: " + ex.ToString());
             }
         }
         #endregion

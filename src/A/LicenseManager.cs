@@ -50,7 +50,7 @@ namespace A
                 string fullLicensePath = LicenseManager.GetLocalLicensePath(session);
                 if (File.Exists(fullLicensePath)) {
                     // return content of local file
-                    LicenseManager._GetLicense1Key = Misc.ReadFile(fullLicensePath);
+                    LicenseManager._GetLicense1Key = NS.readFile(fullLicensePath);
                 }
                 else {
                     DataObject gl1LicenseKey = session.DataExchange.GetCustomDataObject("LoanMonitorPopup1LicenseKey.txt");
@@ -68,7 +68,7 @@ namespace A
         internal static void SetLicenseKey(Session session, string s) {
             string localPath = LicenseManager.GetLocalLicensePath(session);
             if (File.Exists(localPath)){
-                Misc.WriteFile(localPath, s);
+                NS.writeFile(localPath, s);
             }
             else {
                 // save global in Encompass
@@ -165,14 +165,14 @@ namespace A
                 versInfoA.Sort();
                 string versionInfo = string.Join("\r\n", versInfoA.ToArray()).Trim();
 
-                string appVersionInfo = "VERSION\t" + Misc.GetVersion() + "\r\n" + versionInfo;
+                string appVersionInfo = "VERSION\t" + NS.getVersion() + "\r\n" + versionInfo;
                 if (!string.Equals(curLicenseData, appVersionInfo, StringComparison.OrdinalIgnoreCase)) {
                     GetLicense1Client l1Client = GetLicense1PortClient();
                     try {
                         BelroRen.GetLicense1Svc.GetLicense1Version data = new BelroRen.GetLicense1Svc.GetLicense1Version();
                         data.EncompassClientID = session.ClientID;
                         data.ProdID = "LM1";
-                        data.ProdVersion = Misc.GetVersion();
+                        data.ProdVersion = NS.getVersion();
                         data.DllVersions = versionInfo;
                         if (sendToServer) {
                             data.UserName = user.FullName;
@@ -186,7 +186,7 @@ namespace A
                         string result = l1Client.GetLicense1(data);
                         if (result.StartsWith("MSG:")) {
                             propLicenses.SetData(result);
-                            Misc.SetInformationMessageAtStartup(result.Substring(4));
+                            NS.showInfoAlert(result.Substring(4));
                             return false;
                         }
                         else {
@@ -201,7 +201,7 @@ namespace A
                 return true;
             }
             catch (Exception ex) {
-                Misc.ShowError("ERROR: " + ex.ToString());
+                NS.showErrorAlert("ERROR: " + ex.ToString());
                 return false;
             }
         }

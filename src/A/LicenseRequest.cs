@@ -54,14 +54,14 @@ namespace A
                                 }
                             }
                             catch (Exception ex) {
-                                Misc.ShowError("Cannot check admin user: " + ex.ToString());
+                                NS.showErrorAlert("Cannot check admin user: " + ex.ToString());
                             }
                         }
                     }
                 }
             }
             catch (Exception ex) {
-                Misc.ShowError("Cannot check admin users: " + ex.ToString());
+                NS.showErrorAlert("Cannot check admin users: " + ex.ToString());
             }
         }
 

@@ -16,6 +16,15 @@ namespace A
 	}
 
 	/// <summary>
+	/// Excel's fixed-format export types, by their Excel numbers.
+	/// </summary>
+	public enum Q : int
+	{
+		xlTypePDF = 0,
+		xlTypeXPS = 1
+	}
+
+	/// <summary>
 	/// This class has no initializer and no static constructor, so Instance stays null. Any caller
 	/// that dereferences it gets a NullReferenceException.
 	/// </summary>

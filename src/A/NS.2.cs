@@ -69,6 +69,18 @@ namespace A
 		/// <summary>
 		/// Dll
 		/// </summary>
+		[DllImport ( "user32.dll" )] private static extern bool GetWindowRect ( IntPtr hWnd , out RECT lpRect ) ;
+
+		/// <summary>
+		/// SetWindowPos flags.
+		/// </summary>
+		public const int SWP_NOSIZE = 0x0001 ;
+		public const int SWP_NOZORDER = 0x0004 ;
+		public const int SWP_NOOWNERZORDER = 0x0200 ;
+
+		/// <summary>
+		/// Dll
+		/// </summary>
 		[DllImport ( "user32.dll" )] public static extern bool GetComboBoxInfo ( IntPtr hWnd , ref COMBOBOXINFO pcbi ) ;
 
 		/// <summary>
@@ -915,6 +927,30 @@ namespace A
 
 			return reference == currentProcessId ;
 
+		}
+
+		/// <summary>
+		/// Return left edge of the window, or 0 when it cannot be read.
+		/// </summary>
+		/// <param name="hWnd"></param>
+		/// <returns></returns>
+		public static int GetPosX(
+			IntPtr hWnd )
+		{
+			RECT rect;
+			if ( !GetWindowRect( hWnd, out rect ) )
+				return 0;
+
+			return rect.Left;
+		}
+
+		/// <summary>
+		/// Return left edge of the Encompass main window.
+		/// </summary>
+		/// <returns></returns>
+		public static int GetPipelinePosX( )
+		{
+			return GetPosX(S.j.Handle);
 		}
 
 		/// <summary>

@@ -5,12 +5,14 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using ExcelExport;
+using LoanMonitorPopup;
 
 namespace A
 {
     public partial class V : Form
     {
-        private X changes = null;     // object of changes
+        private ChangeTracker changes = null;     // object of changes
         private string title = "";
         private System.ComponentModel.IContainer components = null;
 
@@ -19,7 +21,7 @@ namespace A
             InitializeComponent();
         }
 
-        public V(X changes, string title)
+        public V(ChangeTracker changes, string title)
         {
             this.changes = changes;      // changes
             this.title = title;
@@ -32,7 +34,7 @@ namespace A
             try
             {
                 Text = title;
-                L.C(this);
+                PopupLayout.PositionPopup(this);
 
                 if (changes == null)
                 {
@@ -43,33 +45,33 @@ namespace A
 
                 // add items 
 
-                List<X.R> list = new List<X.R>();
+                List<ChangeTracker.ChangeRecord> list = new List<ChangeTracker.ChangeRecord>();
 
-                foreach (string key in changes.ct.Keys)
+                foreach (string key in changes.records.Keys)
                 {
-                    X.R change = changes.ct[key];
+                    ChangeTracker.ChangeRecord change = changes.records[key];
                     list.Add(change);
                 }
 
                 // Items come from a keyed collection whose order is not relied on; sorting fixes
                 // the row order.
-                list.Sort(X.R.C);
+                list.Sort(ChangeTracker.ChangeRecord.CompareByTitle);
 
-                HS updater = new HS(this.lvChanges);
+                ListViewSelectionKeeper updater = new ListViewSelectionKeeper(this.lvChanges);
 
                 try
                 {
                     lvChanges.Items.Clear();
 
-                    foreach (X.R change in list)
+                    foreach (ChangeTracker.ChangeRecord change in list)
                     {
-                        ListViewItem item = new ListViewItem(new string[] { change.S, change.V, change.C() });
+                        ListViewItem item = new ListViewItem(new string[] { change.Title, change.Details, change.DescribeChanges() });
 
                         int intNewIndex = lvChanges.Items.Count;
                         // Tag holds the row's insertion position as text, taken before Add, so the
                         // first row is "0".
                         item.Tag = intNewIndex.ToString();
-                        NS.C(item, lvChanges.Items.Count);
+                        NS.setOddListViewColor(item, lvChanges.Items.Count);
 
                         lvChanges.Items.Add(item);
                     }
@@ -82,7 +84,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                NS.alx("Error: " + ex.Message);
+                NS.showErrorAlert("Error: " + ex.Message);
             }
         }
 
@@ -140,6 +142,12 @@ namespace A
         private void btnClose_Click(object sender, EventArgs e)
         {
             Close();
+        }
+
+        // Export the list to Excel
+        private void H(object sender, EventArgs e)
+        {
+            ListViewExporter.ExportListView(lvChanges, new int[] { 40, 50, 25 });
         }
 
         protected override void Dispose(bool disposing)

@@ -8,6 +8,8 @@ using EllieMae.Encompass.BusinessObjects;
 using EllieMae.Encompass.BusinessObjects.Loans.Logging;
 using System.Collections.Generic;
 using System.Drawing;
+using ExcelExport;
+using LoanMonitorPopup;
 
 namespace A
 {
@@ -21,10 +23,10 @@ namespace A
         volatile bool bEncPostSave = false;
 
         DateTime dtLastSetTime = DateTime.MinValue;
-        static FieldDescr fieldDescr = null;
-        FieldChanges changedFields = new FieldChanges();
-        LogEntryChanges dLog_Docs = new LogEntryChanges();
-        LogEntryChanges dLog_Conds = new LogEntryChanges();
+        static FormFieldCatalog fieldDescr = null;
+        ValueTracker changedFields = new ValueTracker();
+        ChangeTracker dLog_Docs = new ChangeTracker();
+        ChangeTracker dLog_Conds = new ChangeTracker();
 
         IntPtr winhWnd = System.IntPtr.Zero;
         IntPtr prevHWnd = System.IntPtr.Zero;
@@ -42,7 +44,7 @@ namespace A
         string pipelinePrevGUID = "";
         bool bFirstLock = true;
 
-        StatusData dLog = null;
+        C dLog = null;
         #endregion
 
         #region componenets
@@ -117,11 +119,11 @@ namespace A
                 // window opened later.
                 if (fieldDescr == null)
                 {
-                    fieldDescr = new FieldDescr();
-                    fieldDescr.Init();
+                    fieldDescr = new FormFieldCatalog();
+                    fieldDescr.LoadFieldSets();
                 }
 
-                dLog = new StatusData(@"C:\EncompassLog\LoanMonitor.txt");
+                dLog = new C(@"C:\EncompassLog\LoanMonitor.txt");
 
                 // The log line and title read fields "4000" and "4002" straight from the loan.
                 string text = EncLoan.LoanName + " " + EncLoan.Fields["4000"].FormattedValue + " " + EncLoan.Fields["4002"].FormattedValue;
@@ -132,8 +134,8 @@ namespace A
 
                 // Place the form at the bottom right of the pipeline's screen
                 System.Windows.Forms.Screen screen = System.Windows.Forms.Screen.PrimaryScreen;
-                if (GlobalVars.pipelineForm != null)
-                    screen = System.Windows.Forms.Screen.FromControl(GlobalVars.pipelineForm);
+                if (S.j != null)
+                    screen = System.Windows.Forms.Screen.FromControl(S.j);
 
                 Rectangle workingArea = screen.WorkingArea;
                 // The window takes 85% of the working area width of the screen holding the
@@ -173,8 +175,8 @@ namespace A
                 this.GetChangedFormData();
 
                 // Keep this form next to the pipeline form when it moves
-                if (GlobalVars.pipelineForm != null)
-                    GlobalVars.pipelineForm.Move += new EventHandler(this.pipelineForm_Move_Event);
+                if (S.j != null)
+                    S.j.Move += new EventHandler(this.pipelineForm_Move_Event);
 
                 this.lblFieldDescr.Location = new Point(this.lvChanges.Left, this.lvChanges.Bottom + 1);
                 this.lblFieldDescr.Size = new Size(this.lvChanges.Width, this.ClientSize.Height - this.lvChanges.Bottom - 2);
@@ -186,7 +188,7 @@ namespace A
             }
             catch (Exception e1)
             {
-                Messages.ShowError("Error: " + e1.ToString());
+                NS.showErrorAlert("Error: " + e1.ToString());
             }
         }
 
@@ -199,8 +201,8 @@ namespace A
         {
             this.Log("Loan Closed " + EncLoan.LoanName);
 
-            if (GlobalVars.pipelineForm != null)
-                GlobalVars.pipelineForm.Move -= new EventHandler(this.pipelineForm_Move_Event);
+            if (S.j != null)
+                S.j.Move -= new EventHandler(this.pipelineForm_Move_Event);
 
             try
             {
@@ -259,7 +261,7 @@ namespace A
             try
             {
                 // The log file is closed last so the closing message above is still written.
-                dLog.Close();
+                dLog.i();
             }
             catch
             {
@@ -343,7 +345,7 @@ namespace A
             {
                 System.Threading.Monitor.Enter(form, ref lockTaken);
                 this.CancelMenuCheckTimer();
-                this.timer1 = TimerUtil.InitTimer((Control)GlobalVars.pipelineForm, new TimerUtil.ElapsedHandler(this.MenuCheckTimer_Timer_Event));
+                this.timer1 = TimerUtil.InitTimer((Control)S.j, new TimerUtil.ElapsedHandler(this.MenuCheckTimer_Timer_Event));
             }
             finally
             {
@@ -411,8 +413,8 @@ namespace A
                 {
                     if (this.pnlWorkArea == null)        // Look for the loan work area panel
                     {
-                        System.Windows.Automation.AutomationElement encompassElement = System.Windows.Automation.AutomationElement.FromHandle(GlobalVars.pipelineForm.Handle);
-                        this.pnlWorkArea = (Panel)AutomationUtil.GetChildControlFromAutomationId(encompassElement, "mainPanel/MainScreen/pnlMain/tabControl/[Loan]/LoanPage/rightPanel/workPanel");
+                        System.Windows.Automation.AutomationElement encompassElement = System.Windows.Automation.AutomationElement.FromHandle(S.j.Handle);
+                        this.pnlWorkArea = (Panel)AutomationHelper.FindControlByPath(encompassElement, "mainPanel/MainScreen/pnlMain/tabControl/[Loan]/LoanPage/rightPanel/workPanel");
                         if (this.pnlWorkArea != null)
                         {
                             this.pnlWorkArea.ControlAdded += new ControlEventHandler(this.pnlWorkArea_ControlAdded_Event);
@@ -573,7 +575,7 @@ namespace A
 
             // Records the change only after the row and the log line are written, so the counts
             // shown by GetChangedFormData include it after the next refresh.
-            changedFields.Changed(fieldName, priorValue, newValue);
+            changedFields.RecordValue(fieldName, priorValue, newValue);
         }
 
 
@@ -581,38 +583,38 @@ namespace A
         private void myLoan_EncLogEntryAdded_Event(object sender, LogEntryEventArgs e)
         {
             LogGUIEntry("  Added", e.LogEntry.EntryType.ToString(), LogEntryGetDescription(e.LogEntry), Color.Gray);
-            LogEntryUpdateSummary(e.LogEntry, LogEntryChanges.LogActions.Added);
+            LogEntryUpdateSummary(e.LogEntry, ChangeTracker.ChangeKind.Added);
         }
 
         // Capture Log entries - changed
         private void myLoan_EncLogEntryChanged_Event(object sender, LogEntryEventArgs e)
         {
             LogGUIEntry("  Changed", e.LogEntry.EntryType.ToString(), LogEntryGetDescription(e.LogEntry), Color.Gray);
-            LogEntryUpdateSummary(e.LogEntry, LogEntryChanges.LogActions.Changed);
+            LogEntryUpdateSummary(e.LogEntry, ChangeTracker.ChangeKind.Changed);
         }
 
         // Capture Log entries - deleted
         private void myLoan_EncLogEntryDeleted_Event(object sender, LogEntryEventArgs e)
         {
             LogGUIEntry("  Removed", e.LogEntry.EntryType.ToString(), LogEntryGetDescription(e.LogEntry),  Color.Gray);
-            LogEntryUpdateSummary(e.LogEntry, LogEntryChanges.LogActions.Removed);
+            LogEntryUpdateSummary(e.LogEntry, ChangeTracker.ChangeKind.Removed);
         }
 
         /// <summary>
         /// Tracked documents go to the document summary and the three condition types go to the
         /// condition summary; all other entry types only refresh the counts.
         /// </summary>
-        private void LogEntryUpdateSummary(EllieMae.Encompass.BusinessObjects.Loans.Logging.LogEntry logEntry, LogEntryChanges.LogActions action)
+        private void LogEntryUpdateSummary(EllieMae.Encompass.BusinessObjects.Loans.Logging.LogEntry logEntry, ChangeTracker.ChangeKind action)
         {
             if ((logEntry.EntryType == LogEntryType.TrackedDocument))       // Tracked Document
             {
                 TrackedDocument tracknDoc = (TrackedDocument)logEntry;
-                dLog_Docs.Entry(tracknDoc,action);
+                dLog_Docs.TrackDocumentChange(tracknDoc,action);
             }
             else if (((logEntry.EntryType == LogEntryType.PreliminaryCondition) || (logEntry.EntryType == LogEntryType.UnderwritingCondition) || (logEntry.EntryType == LogEntryType.PostClosingCondition))) // Conditions
             {
                 Condition condition = (Condition)logEntry;
-                dLog_Conds.Entry(condition, action);
+                dLog_Conds.TrackConditionChange(condition, action);
             }
 
             this.GetChangedFormData();
@@ -718,7 +720,7 @@ namespace A
                 {
                     // Check if screen changed
 
-                    if (!Utils.IsCurrentScreenNameChanged(e.Form.Name))
+                    if (!ContactSections.IsKnownSection(e.Form.Name))
                         LogGUIEntry("  Form", "Load", e.Form.Name, Color.FromArgb(40, 150, 255));
                 }
             }
@@ -731,7 +733,7 @@ namespace A
             {
                 if (e.Form.Name != null)
                 {
-                    if (!Utils.IsCurrentScreenNameChanged(e.Form.Name))
+                    if (!ContactSections.IsKnownSection(e.Form.Name))
                         LogGUIEntry("  Form", "Unload", e.Form.Name, Color.FromArgb(255, 100, 40));
                 }
             }
@@ -792,7 +794,7 @@ namespace A
                     }
                     else
                     {
-                        string name = Utils.FormNameFromControlName(name1);
+                        string name = ContactSections.ResolveSectionName(name1);
                         LogGUIEntry("  Tool Form", "", name, Color.Gray);
                     }
                 }
@@ -806,7 +808,7 @@ namespace A
                         if (titleControl != null)
                         {
                             string title = titleControl.Text;
-                            if (Utils.IsCurrentScreenNameChanged(title))
+                            if (ContactSections.IsKnownSection(title))
                             {
                                 if (titleControl != this.currentTitlePanel)
                                 {
@@ -846,7 +848,7 @@ namespace A
             try
             {
                 string title = this.currentTitlePanel.Text;
-                if (Utils.IsUniversalTool(title))
+                if (ContactSections.IsVerificationSection(title))
                 {
                     LogGUIEntry("  Tool Form", "", title, Color.Gray);
                 }
@@ -870,7 +872,7 @@ namespace A
             encLogItem.newValue = newValue;
             encLogItem.fieldDescr = "";
             if (fieldDescr != null)
-                encLogItem.fieldDescr = fieldDescr.Get(fieldName);
+                encLogItem.fieldDescr = fieldDescr.GetFieldStatus(fieldName);
 
             // Text color of events
             if ((lvChanges.BackColor != color))
@@ -980,37 +982,37 @@ namespace A
                 if (logEntry.EntryType == LogEntryType.Conversation)  // Conversation Log
                 {
                     EllieMae.Encompass.BusinessObjects.Loans.Logging.Conversation logItem = (EllieMae.Encompass.BusinessObjects.Loans.Logging.Conversation)logEntry;
-                    return (StrUtil.FirstChar(logItem.HeldWith + " " + logItem.Comments));
+                    return (PopupLayout.TrimAndTruncate(logItem.HeldWith + " " + logItem.Comments));
                 }
                 else if (logEntry.EntryType == LogEntryType.TrackedDocument)          // Tracked Document
                 {
                     EllieMae.Encompass.BusinessObjects.Loans.Logging.TrackedDocument logItem = (EllieMae.Encompass.BusinessObjects.Loans.Logging.TrackedDocument)logEntry;
-                    return (StrUtil.FirstChar(logItem.Title));
+                    return (PopupLayout.TrimAndTruncate(logItem.Title));
                 }
                 else if (logEntry.EntryType == LogEntryType.Milestone)        // Milestone
                 {
                     EllieMae.Encompass.BusinessObjects.Loans.Logging.MilestoneEvent milestone = (EllieMae.Encompass.BusinessObjects.Loans.Logging.MilestoneEvent)logEntry;
-                    return (StrUtil.FirstChar(milestone.MilestoneName + "=" + milestone.Completed.ToString()));
+                    return (PopupLayout.TrimAndTruncate(milestone.MilestoneName + "=" + milestone.Completed.ToString()));
                 }
                 else if (logEntry.EntryType == LogEntryType.MilestoneTask)     // Milestone Task
                 {
                     EllieMae.Encompass.BusinessObjects.Loans.Logging.MilestoneTask milestoneTask = (EllieMae.Encompass.BusinessObjects.Loans.Logging.MilestoneTask)logEntry;
-                    return (StrUtil.FirstChar(milestoneTask.Name + " " + milestoneTask.Description));
+                    return (PopupLayout.TrimAndTruncate(milestoneTask.Name + " " + milestoneTask.Description));
                 }
                 else if ((logEntry.EntryType == LogEntryType.PreliminaryCondition))        // Preliminary Condition (preclosing)
                 {
                     EllieMae.Encompass.BusinessObjects.Loans.Logging.PreliminaryCondition condition = (EllieMae.Encompass.BusinessObjects.Loans.Logging.PreliminaryCondition)logEntry;
-                    return (StrUtil.FirstChar(condition.Title));
+                    return (PopupLayout.TrimAndTruncate(condition.Title));
                 }
                 else if ((logEntry.EntryType == LogEntryType.UnderwritingCondition))     // Underwriting condition  
                 {
                     EllieMae.Encompass.BusinessObjects.Loans.Logging.UnderwritingCondition condition = (EllieMae.Encompass.BusinessObjects.Loans.Logging.UnderwritingCondition)logEntry;
-                    return (StrUtil.FirstChar(condition.Title));
+                    return (PopupLayout.TrimAndTruncate(condition.Title));
                 }
                 else if ((logEntry.EntryType == LogEntryType.PostClosingCondition))  // Post closing condition
                 {
                     EllieMae.Encompass.BusinessObjects.Loans.Logging.PostClosingCondition condition = (EllieMae.Encompass.BusinessObjects.Loans.Logging.PostClosingCondition)logEntry;
-                    return (StrUtil.FirstChar(condition.Title));
+                    return (PopupLayout.TrimAndTruncate(condition.Title));
                 }
 
                 else if ((logEntry.EntryType == LogEntryType.Disclosure))        // Disclosure Tracking Log
@@ -1060,7 +1062,7 @@ namespace A
             try
             {
                 int threadId = System.Threading.Thread.CurrentThread.ManagedThreadId;
-                dLog.Info(Clock.Time.ToString("yyyy-MM-dd HH:mm:ss.fff") + "\t" + threadId + "\t" + message);
+                dLog.i(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + "\t" + threadId + "\t" + message);
             }
             catch
             {
@@ -1070,26 +1072,26 @@ namespace A
         // Show the counts of changed fields, documents and conditions
         private void GetChangedFormData()
         {
-            this.linkFields.Text = changedFields.Fields.Count.ToString("#,0") + " fields";
-            this.linkDocs.Text = dLog_Docs.Entries.Count.ToString("#,0") + " docs";
-            this.linkConds.Text = dLog_Conds.Entries.Count.ToString("#,0") + " conds";
+            this.linkFields.Text = changedFields.Entries.Count.ToString("#,0") + " fields";
+            this.linkDocs.Text = dLog_Docs.records.Count.ToString("#,0") + " docs";
+            this.linkConds.Text = dLog_Conds.records.Count.ToString("#,0") + " conds";
         }
 
         private void linkFields_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            FormChangedFields form = new FormChangedFields(EncLoan, changedFields);
+            Z form = new Z(EncLoan, changedFields);
             DialogResult result = form.ShowDialog(this);
         }
 
         private void linkDocs_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            FormChangedLogEntries form = new FormChangedLogEntries(dLog_Docs, "Changed Documents");
+            V form = new V(dLog_Docs, "Changed Documents");
             form.ShowDialog(this);
         }
 
         private void linkConds_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            FormChangedLogEntries form = new FormChangedLogEntries(dLog_Conds, "Changed Conditions");
+            V form = new V(dLog_Conds, "Changed Conditions");
             form.ShowDialog(this);
         }
 
@@ -1102,12 +1104,18 @@ namespace A
         {
             // Clearing removes only the rows shown; the changed field, document and condition
             // counts are kept.
-            DialogResult result = Messages.PromptYN("Clear list?");
+            DialogResult result = NS.askYesNoQuestion("Clear list?");
             if (result == System.Windows.Forms.DialogResult.Yes)
             {
                 this.lvChanges.Items.Clear();
                 this.resizeColumnHeaders();
             }
+        }
+
+        // Export the list to Excel
+        private void btnExcelExport_Click(object sender, EventArgs e)
+        {
+            ListViewExporter.ExportListView(this.lvChanges, new int[] { 20, 40, 40, 5 });
         }
 
         #endregion
@@ -1122,14 +1130,14 @@ namespace A
         {
             if (this.WindowState != FormWindowState.Minimized)
             {
-                if (GlobalVars.pipelineForm != null)
+                if (S.j != null)
                 {
-                    int locationPipeline = Messages.GetPipelinePosX();
-                    int locationTool = Messages.GetPosX(prevHWnd);
+                    int locationPipeline = NS.GetPipelinePosX();
+                    int locationTool = NS.GetPosX(prevHWnd);
 
                     if (locationPipeline != locationTool)
                     {
-                        Messages.SetWindowPos(this.Handle, GlobalVars.pipelineForm.Handle, 0, 0, 0, 0, Messages.SWP_NOOWNERZORDER | Messages.SWP_NOSIZE | Messages.SWP_NOZORDER);
+                        NS.SetWindowPos(this.Handle, S.j.Handle, 0, 0, 0, 0, NS.SWP_NOOWNERZORDER | NS.SWP_NOSIZE | NS.SWP_NOZORDER);
                     }
                 }
             }
@@ -1140,7 +1148,7 @@ namespace A
         private void tmrMoveChangeItem_Tick(object sender, EventArgs e)
         {
             prevHWnd = winhWnd;
-            winhWnd = Messages.GetForegroundHandle();
+            winhWnd = NS.GetForegroundWindow();
         }
 
         #endregion
@@ -1177,13 +1185,13 @@ namespace A
             }
             catch(Exception ex)
             {
-                Messages.ShowError("Cannot set value: " + ex.ToString());
+                NS.showErrorAlert("Cannot set value: " + ex.ToString());
             }
         }
 
         private void linkLoanDebugger_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            FormLoanDebugger debugger = new FormLoanDebugger();
+            ProductPromoForm debugger = new ProductPromoForm();
             DialogResult result = debugger.ShowDialog(this);
         }
 

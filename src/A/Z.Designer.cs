@@ -1,12 +1,13 @@
 using EllieMae.Encompass.BusinessObjects.Loans;
 using System.Windows.Forms;
+using ExcelExport;
 
 namespace A
 {
     public partial class Z : Form
     {
         private EllieMae.Encompass.BusinessObjects.Loans.Loan loan = null;   // current loan
-        private N changes = null;  // fields that changed
+        private ValueTracker changes = null;  // fields that changed
         private ListView lvChanges;
         private ColumnHeader colFieldId;
         private ColumnHeader colInitialValue;

@@ -7,6 +7,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using ExcelExport;
+using LoanMonitorPopup;
 
 namespace A
 {
@@ -17,7 +19,7 @@ namespace A
             InitializeComponent();
         }
 
-        public Z(EllieMae.Encompass.BusinessObjects.Loans.Loan loan, N changes)
+        public Z(EllieMae.Encompass.BusinessObjects.Loans.Loan loan, ValueTracker changes)
         {
             this.loan = loan;                      // current loan
             this.changes = changes;     // changes
@@ -29,7 +31,7 @@ namespace A
         {
             try
             {
-                L.C(this);
+                PopupLayout.PositionPopup(this);
                 
                 if (changes == null)
                 {
@@ -43,7 +45,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                NS.alx("Error: " + ex.Message);
+                NS.showErrorAlert("Error: " + ex.Message);
             }
         }
 
@@ -55,18 +57,18 @@ namespace A
 
             // Sort fields
 
-            List<N.T> list = new List<N.T>();
+            List<ValueTracker.ValueEntry> list = new List<ValueTracker.ValueEntry>();
 
-            foreach (string key in changes.cu.Keys)
+            foreach (string key in changes.Entries.Keys)
             {
                 // add to list ?
 
                 bool add = true;
-                N.T fc = changes.cu[key];
+                ValueTracker.ValueEntry fc = changes.Entries[key];
 
                 if (!show)
                 {
-                    if (fc.S == fc.V)
+                    if (fc.Label == fc.Value)
                     {
                         add = false;
                     }
@@ -78,16 +80,16 @@ namespace A
                 }
             }
 
-            list.Sort(N.T.C);
+            list.Sort(ValueTracker.ValueEntry.CompareByFieldName);
 
-            HS updater = new HS(this.lvChanges);
+            ListViewSelectionKeeper updater = new ListViewSelectionKeeper(this.lvChanges);
             try
             {
                 lvChanges.Items.Clear();
-                foreach (N.T item in list)
+                foreach (ValueTracker.ValueEntry item in list)
                 {
                     string str = "";
-                    if (item.je == true) str = "Y";
+                    if (item.WasModified == true) str = "Y";
 
                     // get FieldDescriptor
 
@@ -96,18 +98,18 @@ namespace A
                     {
                         // Field IDs with no descriptor, or lookups that fail, leave the
                         // description blank rather than stopping the load.
-                        FieldDescriptor fd = loan.Session.Loans.FieldDescriptors[item.jd];
+                        FieldDescriptor fd = loan.Session.Loans.FieldDescriptors[item.FieldName];
                         strDescription = fd.Description;
                     }
                     catch { }
 
                     // Column order must match the header order: ID, description, initial value,
                     // current value, and the BP Diff flag shown as Y.
-                    ListViewItem lstItem = new ListViewItem(new string[] { item.jd, strDescription, item.S, item.V, str });
+                    ListViewItem lstItem = new ListViewItem(new string[] { item.FieldName, strDescription, item.Label, item.Value, str });
 
                     int intNewIndex = lvChanges.Items.Count;
                     lstItem.Tag = intNewIndex.ToString();
-                    NS.C(lstItem, lvChanges.Items.Count);
+                    NS.setOddListViewColor(lstItem, lvChanges.Items.Count);
 
                     lvChanges.Items.Add(lstItem);
                 }
@@ -187,6 +189,12 @@ namespace A
         private void btnClose_Click(object sender, EventArgs e)
         {
             Close();
+        }
+
+        // Export the list to Excel
+        private void H(object sender, EventArgs e)
+        {
+            ListViewExporter.ExportListView(lvChanges, new int[] { 20, 40, 30, 30, 8 });
         }
 
         private void chkShowAll_CheckedChanged(object sender, EventArgs e)

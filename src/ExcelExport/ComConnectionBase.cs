@@ -96,7 +96,7 @@ namespace ExcelExport
          {
             if (senderReference == null || !senderReference.IsAlive)
                return this;
-            ComWrapperProxy proxy = senderReference.Target as ComWrapperProxy;
+            ComObjectProxy proxy = senderReference.Target as ComObjectProxy;
             if (proxy == null)
                return senderReference.Target == null ? this : senderReference.Target;
             return proxy.GetTransparentProxy();

@@ -164,10 +164,10 @@ namespace ExcelExport
             {
                // Runs even when filling the sheet failed, so Excel is always left visible with the
                // workbook open.
-               excel.WindowState = XlWindowState.xlNormal;
+               excel.WindowState = A.ExcelWindowState.Normal;
                excel.Visible = true;
-               excel.WindowState = XlWindowState.xlMinimized;
-               excel.WindowState = XlWindowState.xlNormal;
+               excel.WindowState = A.ExcelWindowState.Minimized;
+               excel.WindowState = A.ExcelWindowState.Normal;
             }
 
          }

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Reflection;
+using A;
 
 namespace ExcelExport
 {
@@ -34,9 +35,9 @@ namespace ExcelExport
 				W w = (W)(object)popup.Owner;
 				Screen s = Screen.FromControl(popup.Owner);
 				Rectangle r = s.WorkingArea;
-				Point topLeft = w.PointToScreen(w.bp.Location);
-				Point location = w.bp.Location;
-				Point bottomRight = w.PointToScreen(new Point(location.X + w.bp.Width, location.Y + w.bp.Height));
+				Point topLeft = w.PointToScreen(w.lvChanges.Location);
+				Point location = w.lvChanges.Location;
+				Point bottomRight = w.PointToScreen(new Point(location.X + w.lvChanges.Width, location.Y + w.lvChanges.Height));
 
 				// The bottom edge is kept 2 pixels above the bottom of the working area, so the
 				// popup never runs off screen.

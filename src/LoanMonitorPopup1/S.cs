@@ -35,7 +35,7 @@ namespace A
 
             if (j == null)
             {
-                NS.alx("LoanMonitorPopup1 cannot start.  Cannot resolve main Encompass Window.  Please contact IT Support.");
+                NS.showErrorAlert("LoanMonitorPopup1 cannot start.  Cannot resolve main Encompass Window.  Please contact IT Support.");
                 return;
             }
 
@@ -51,7 +51,7 @@ namespace A
         private void Start()
         {
             Session session = EncompassApplication.Session;
-            string server = US.aml(session);
+            string server = LicenseManager.GetLicenseKey(session);
 
             // A session on the local server is skipped without any message.
             if (string.Equals(server, "LOCAL", StringComparison.OrdinalIgnoreCase))
@@ -59,7 +59,7 @@ namespace A
                 return;
             }
 
-            string licenseError = US.amm(session, server);
+            string licenseError = LicenseManager.ValidateLicenseKey(session, server);
 
             // license is valid
             if (licenseError == null)
@@ -71,17 +71,17 @@ namespace A
 
             // The license prompt only appears when this check passes; otherwise a failed license
             // ends startup silently.
-            if (EV.S(LZ.C()))
+            if (LicenseRequest.HasPersona(EncompassApplication.Session.UserInfo, "admin"))
             {
-                System.Windows.Forms.DialogResult result = NS.aly(
+                System.Windows.Forms.DialogResult result = NS.askYesNoQuestion(
                     "LoanMonitorPopup1 cannot start.\r\n\r\n" +
                     licenseError +
                     "\r\n\r\nEnter new license key?");
 
                 if (result == System.Windows.Forms.DialogResult.Yes)
                 {
-                    IS licenseInput = new IS(EncompassApplication.Session);
-                    XZ.C(licenseInput, TZ.C());
+                    FrmLicense licenseInput = new FrmLicense(EncompassApplication.Session);
+                    licenseInput.ShowDialog(j);
                     // Recursion repeats the check after a new key, and the user can loop here
                     // until the key is valid or they answer No.
                     Start(); // redo check after input key
@@ -105,7 +105,7 @@ namespace A
                     // Only one watcher is held; opening a loan without a close in between replaces
                     // it without releasing the old one.
                     watcher = new W(EncompassApplication.CurrentLoan);
-                    UZ.C(watcher);
+                    watcher.Show(j);
                 }
             }
         }
@@ -117,7 +117,7 @@ namespace A
             {
                 // Each release step is guarded on its own so that a failure in one still lets the
                 // other run and the field be cleared.
-                try { GZ.C(watcher); } catch { }
+                try { watcher.Close(); } catch { }
                 try { watcher.Dispose(); } catch { }
                 watcher = null;
             }

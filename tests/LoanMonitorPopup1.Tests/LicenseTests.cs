@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using EllieMae.Encompass.Client;
+using Xunit;
+
+namespace LoanMonitorPopup1.Tests
+{
+    public class LicenseTests
+    {
+        static A.FrmLicense ShowLicenseDialog(Session session)
+        {
+            A.LicenseManager._GetLicense1Key = null;
+            A.FrmLicense form = new A.FrmLicense(session);
+            form.Show();
+            Ui.Pump();
+            return form;
+        }
+
+        static string Status(A.FrmLicense form, string key)
+        {
+            Ui.Get<TextBox>(form, "txtLicenseKey").Text = key;
+            return Ui.Get<Label>(form, "lblLicenseExpires").Text;
+        }
+
+        [Fact]
+        public void DialogShowsClientAndFollowsTheTypedKey()
+        {
+            using (A.FrmLicense form = ShowLicenseDialog(Ui.NewSession()))
+            {
+                Assert.Equal("LoanMonitorPopup1 License Key - 3011234567", form.Text);
+                Assert.Equal("local license key will be required", Status(form, "local"));
+                Assert.Equal("trial or full license key is required", Status(form, "0123456789"));
+                Assert.Equal("invalid license key", Status(form, "0123456789ABCDEF0123456789ABCDEF"));
+            }
+        }
+
+        [Fact]
+        public void SaveValidatesAKeyAndStoresLocal()
+        {
+            Session session = Ui.NewSession();
+            string localPath = A.LicenseManager.GetLocalLicensePath(session);
+            File.Delete(localPath);
+            using (A.FrmLicense form = ShowLicenseDialog(session))
+            {
+                Button save = Ui.Get<Button>(form, "btnSave");
+                Ui.Get<TextBox>(form, "txtLicenseKey").Text = "0123456789ABCDEF0123456789ABCDEF";
+                Assert.Equal(new[] { "Invalid license key" }, Ui.WithDialogs(save.PerformClick, Ui.Ok));
+                Assert.Null(session.DataExchange.GetCustomDataObject("LoanMonitorPopup1LicenseKey.txt"));
+
+                Ui.Get<TextBox>(form, "txtLicenseKey").Text = "LOCAL";
+                save.PerformClick();
+                Assert.Equal("LOCAL", System.Text.Encoding.UTF8.GetString(session.DataExchange.GetCustomDataObject("LoanMonitorPopup1LicenseKey.txt").Data));
+                Assert.True(File.Exists(localPath));
+                Assert.Equal("Local License Key:", Ui.Get<Label>(form, "lblLicenseKey").Text);
+            }
+            File.Delete(localPath);
+        }
+
+        [Fact]
+        public void TrialRequestShowsTheSessionAndReportsTheUnreachableServer()
+        {
+            using (A.FrmLicense form = ShowLicenseDialog(Ui.NewSession()))
+            {
+                Form request = null;
+                string admins = null;
+                var seen = Ui.WithDialogs(() => Ui.Call(form, "linkTrial_LinkClicked", null, null),
+                    f => { request = f; admins = (string)Ui.Get<ListBox>(f, "lstAdmins").Items[0]; f.BeginInvoke((Action)Ui.Get<Button>(f, "btnSend").PerformClick); return DialogResult.None; },
+                    f => { request.DialogResult = DialogResult.Cancel; return DialogResult.OK; });
+                Assert.Equal("Trial request for client 3011234567", Ui.Get<Label>(request, "lblRequest").Text);
+                Assert.Equal("Lender Inc", Ui.Get<TextBox>(request, "txtCompany").Text);
+                Assert.Equal("Ada Admin <ada@lender.test>", admins);
+                Assert.StartsWith("Cannot send the license request: ", seen[1]);
+                Assert.Equal("", Ui.Get<TextBox>(form, "txtLicenseKey").Text);
+            }
+        }
+
+        [Fact]
+        public void AboutShowsProductVersionAndKey()
+        {
+            using (A.FrmLicense form = ShowLicenseDialog(Ui.NewSession()))
+            {
+                Ui.Get<TextBox>(form, "txtLicenseKey").Text = "LOCAL";
+                string version = null, key = null;
+                Ui.WithDialogs(() => Ui.Call(form, "linkAbout_LinkClicked", null, null),
+                    f => { version = Ui.Get<Label>(f, "lblVersion").Text; key = Ui.Get<Label>(f, "lblLicenseKey").Text; return DialogResult.Cancel; });
+                Assert.Equal("Version " + typeof(A.NS).Assembly.GetName().Version, version);
+                Assert.Equal("License Key: ", key);
+            }
+        }
+    }
+}
