@@ -1062,7 +1062,7 @@ namespace A
             try
             {
                 int threadId = System.Threading.Thread.CurrentThread.ManagedThreadId;
-                dLog.i(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + "\t" + threadId + "\t" + message);
+                dLog.i(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + "\t" + threadId + "\t" + message + "\r\n");
             }
             catch
             {

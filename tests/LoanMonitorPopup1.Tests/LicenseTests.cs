@@ -88,5 +88,20 @@ namespace LoanMonitorPopup1.Tests
                 Assert.Equal("License Key: ", key);
             }
         }
+
+        [Fact]
+        public void ExtensionLinkOpensTheExtensionPageForATypedKey()
+        {
+            using (A.FrmLicense form = ShowLicenseDialog(Ui.NewSession()))
+            {
+                Assert.False(Ui.Get<LinkLabel>(form, "linkPurchase").Enabled);
+                Status(form, "0123456789ABCDEF0123456789ABCDEF");
+                Assert.True(Ui.Get<LinkLabel>(form, "linkPurchase").Enabled);
+                // No browser here: Process.Start is reached and finds nothing to open the page with.
+                var error = Assert.Throws<System.Reflection.TargetInvocationException>(() => Ui.Call(form, "linkPayment_LinkClicked", null, null));
+                Assert.IsType<System.ComponentModel.Win32Exception>(error.InnerException);
+                Assert.Equal("a+b%2Bc%26", A.NS.encodeString("a b+c&"));
+            }
+        }
     }
 }

@@ -1,5 +1,9 @@
+using System;
+using System.Drawing;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Windows.Forms;
+using EllieMae.Encompass.Automation;
 using EllieMae.Encompass.BusinessObjects.Loans;
 using Xunit;
 
@@ -8,18 +12,82 @@ namespace LoanMonitorPopup1.Tests
     public class MonitorWindowTests
     {
         [Fact]
-        public void OpensForTheLoanWithItsTitle()
+        public void OpensForTheLoanAtTheBottomRightOfTheMainWindowsScreen()
         {
             File.WriteAllText(Ui.LogFile, "");
             Panel work;
             using (Form main = Ui.NewMainWindow(out work))
             {
-                A.W w = Ui.OpenMonitor(Ui.NewLoan(Ui.NewSession()));
+                Loan loan = Ui.NewLoan(Ui.NewSession());
+                EncompassApplication.OpenLoan(loan);
+                A.W w = new A.W(loan);
+                Rectangle placed = Rectangle.Empty;
+                w.Load += delegate { placed = w.Bounds; };
+                w.Show(main);
+                Ui.Pump(400);
+                Rectangle area = System.Windows.Forms.Screen.FromControl(main).WorkingArea;
                 Assert.Equal("LoanMon - L100 - Smith", w.Text);
-                System.Console.WriteLine(w.Width + " " + w.Location + " " + Screen.FromControl(main).WorkingArea);
-                new System.Diagnostics.Process { StartInfo = { FileName = "xwd", Arguments = "-root -out /tmp/s.xwd", UseShellExecute = false } }.Start().ToString();
-                Ui.Pump(1500);
+                Assert.Equal((int)(0.85 * area.Width), placed.Width);
+                Assert.Equal(new Point(area.Right - placed.Width, area.Bottom - placed.Height), placed.Location);
+                Assert.Contains("\tLoan Opened: L100 John Smith", File.ReadAllText(Ui.LogFile));
                 w.Close();
+            }
+        }
+
+        [Fact]
+        public void LogFileGetsEveryRowWhileItExists()
+        {
+            using (Monitor m = new Monitor())
+            {
+                m.Loan.Fields["4000"].Value = "Jane";
+                m.Loan.Commit();
+                Ui.Pump(400);
+                string[] lines = File.ReadAllLines(Ui.LogFile);
+                Assert.Equal(new[] { "Loan Opened: L100 John Smith", "4000\tJohn\tJane", "  Before Commit\t\t", "  Loan Saved\t\t" },
+                    Array.ConvertAll(lines, l => l.Substring(l.IndexOf('\t', 24) + 1)));
+                Assert.Matches(@"^\d{4}-\d\d-\d\d \d\d:\d\d:\d\d\.\d{3}\t\d+\t", lines[0]);
+            }
+            using (Monitor m = new Monitor(logFile: false))
+            {
+                m.Loan.Fields["4000"].Value = "Jane";
+                Ui.Pump(400);
+                Assert.False(File.Exists(Ui.LogFile));
+            }
+        }
+
+        [Fact]
+        public void FollowsTheMainWindowWhenItMoves()
+        {
+            using (Monitor m = new Monitor())
+            {
+                A.NS.SetWindowPos(m.W.Handle, IntPtr.Zero, 300, 200, 0, 0, A.NS.SWP_NOSIZE);
+                int frame = A.NS.GetPosX(m.W.Handle) - 300;
+                m.Main.Location = new Point(m.Main.Left + 40, m.Main.Top);
+                Ui.Pump(200);
+                Assert.Equal(frame, A.NS.GetPosX(m.W.Handle));
+            }
+        }
+
+        [Fact]
+        public void LoanClosedClosesTheWindowAndRemovesEveryHandler()
+        {
+            File.WriteAllText(Ui.LogFile, "");
+            Panel work;
+            using (Form main = Ui.NewMainWindow(out work))
+            {
+                Loan loan = Ui.NewLoan(Ui.NewSession());
+                A.S s = (A.S)FormatterServices.GetUninitializedObject(typeof(A.S));
+                EncompassApplication.OpenLoan(loan);
+                Ui.Call(s, "OnLoanOpened", null, EventArgs.Empty);
+                Ui.Pump();
+                Assert.Equal(1, Ui.MonitorWindows());
+                Ui.Call(s, "OnLoanClosing", null, EventArgs.Empty);
+                Ui.Pump(400);
+                Assert.Equal(0, Ui.MonitorWindows());
+                foreach (string name in new[] { "FieldChange", "LogEntryAdded", "LogEntryChange", "LogEntryRemoved", "BeforeMilestoneCompleted", "MilestoneCompleted", "BeforeCommit", "Committed" })
+                    Assert.Null(Ui.Get<Delegate>(loan, name));
+                Assert.Null(Ui.Get<Delegate>(loan.Session.LoanMonitor, "LoanMonitorEvent"));
+                Assert.EndsWith("\tLoan Closed L100\r\n", File.ReadAllText(Ui.LogFile));
             }
         }
     }

@@ -25,9 +25,10 @@ namespace LoanMonitorPopup1.Tests
                 new[] { "364", "Loan Number", "STRING" }, new[] { "4000", "Borrower First Name", "STRING" },
                 new[] { "4002", "Borrower Last Name", "STRING" }, new[] { "36", "Borrower First Name (1003)", "STRING" },
                 new[] { "URLA.X1", "Borrower Citizenship", "STRING" }, new[] { "1172", "Loan Type", "STRING" },
-                new[] { "1109", "Loan Amount", "DECIMAL_2" }, new[] { "CALCREQUIRED", "Calculation Required", "YN" } })
+                new[] { "1109", "Loan Amount", "DECIMAL_2" }, new[] { "1401", "Loan Program", "STRING" }, new[] { "CALCREQUIRED", "Calculation Required", "YN" } })
                 session.Loans.FieldDescriptors.Add(f[0], f[1], f[2]);
             EncompassApplication.Session = session;
+            A.LicenseManager._GetLicense1Key = null;
             return session;
         }
 
@@ -76,6 +77,20 @@ namespace LoanMonitorPopup1.Tests
             w.Show(A.S.j);
             Pump();
             return w;
+        }
+
+        /// <summary>The rows of a list, each as its cells joined by '|'.</summary>
+        public static List<string> Rows(ListView list)
+        {
+            List<string> rows = new List<string>();
+            foreach (ListViewItem item in list.Items)
+            {
+                List<string> cells = new List<string>();
+                foreach (ListViewItem.ListViewSubItem cell in item.SubItems)
+                    cells.Add(cell.Text);
+                rows.Add(string.Join("|", cells));
+            }
+            return rows;
         }
 
         public static void Pump(int milliseconds = 50)
@@ -146,5 +161,52 @@ namespace LoanMonitorPopup1.Tests
         }
 
         public static DialogResult Ok(Form f) { return DialogResult.OK; }
+        public static DialogResult Yes(Form f) { return DialogResult.Yes; }
+        public static DialogResult No(Form f) { return DialogResult.No; }
+        public static DialogResult Cancel(Form f) { return DialogResult.Cancel; }
+
+        public static int MonitorWindows()
+        {
+            int count = 0;
+            foreach (Form f in Application.OpenForms)
+                if (f is A.W)
+                    count++;
+            return count;
+        }
+    }
+
+    /// <summary>A monitor window open on a loan, behind the licence check, as S.OnLoanOpened makes it.</summary>
+    sealed class Monitor : IDisposable
+    {
+        public readonly Session Session;
+        public readonly Loan Loan;
+        public readonly Form Main;
+        public readonly Panel Work;
+        public readonly A.W W;
+
+        public Monitor(bool logFile = true)
+        {
+            if (logFile)
+                System.IO.File.WriteAllText(Ui.LogFile, "");
+            else
+                System.IO.File.Delete(Ui.LogFile);
+            Session = Ui.NewSession();
+            Loan = Ui.NewLoan(Session);
+            Main = Ui.NewMainWindow(out Work);
+            W = Ui.OpenMonitor(Loan);
+        }
+
+        public List<string> Rows { get { return Ui.Rows(W.lvChanges); } }
+        public string LastRow { get { return Rows[Rows.Count - 1]; } }
+        public System.Drawing.Color LastBackColor { get { return W.lvChanges.Items[W.lvChanges.Items.Count - 1].BackColor; } }
+        public string Link(string name) { return Ui.Get<LinkLabel>(W, name).Text; }
+
+        public void Dispose()
+        {
+            if (!W.IsDisposed)
+                W.Close();
+            Main.Close();
+            Ui.Pump();
+        }
     }
 }
