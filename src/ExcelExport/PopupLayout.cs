@@ -26,7 +26,7 @@ namespace ExcelExport
 		}
 
 		/// <summary>
-		/// Only an owned popup is moved. The owner must be a W, and its bp control sets the
+		/// Only an owned popup is moved. The owner must be a W, and its lvChanges list sets the
 		/// vertical span.
 		/// </summary>
 		public static void PositionPopup(Form popup)
