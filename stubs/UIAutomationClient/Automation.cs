@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace System.Windows.Automation
 {
-    public enum TreeScope { Element = 1, Children = 2, Descendants = 4 }
+    public enum TreeScope { Children = 2 }
 
     [Flags]
     public enum PropertyConditionFlags { None = 0, IgnoreCase = 1 }
@@ -69,20 +69,13 @@ namespace System.Windows.Automation
 
         public AutomationElementInformation Current { get { return new AutomationElementInformation(control); } }
 
+        /// <summary>The first child control that meets the condition.</summary>
         public AutomationElement FindFirst(TreeScope scope, Condition condition)
         {
-            if ((scope & TreeScope.Element) != 0 && condition.Matches(control))
-                return this;
             foreach (Control child in control.Controls)
             {
                 if (condition.Matches(child))
                     return new AutomationElement(child);
-                if ((scope & TreeScope.Descendants) != 0)
-                {
-                    AutomationElement found = new AutomationElement(child).FindFirst(TreeScope.Descendants, condition);
-                    if (found != null)
-                        return found;
-                }
             }
             return null;
         }
@@ -108,8 +101,6 @@ namespace System.Windows.Automation
 
         internal AutomationElementInformation(Control control) { this.control = control; }
 
-        public string Name { get { return control.Text; } }
-        public string AutomationId { get { return control.Name; } }
         public int NativeWindowHandle { get { return control.Handle.ToInt32(); } }
     }
 
