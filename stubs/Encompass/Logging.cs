@@ -36,7 +36,7 @@ namespace EllieMae.Encompass.BusinessObjects.Loans.Logging
     {
         public TrackedDocument() : base(LogEntryType.TrackedDocument) { }
 
-        public string ID { get; set; }
+        public string ID { get; set; } = Guid.NewGuid().ToString();
         public string Title { get; set; }
         public string Description { get; set; }
     }
@@ -61,7 +61,7 @@ namespace EllieMae.Encompass.BusinessObjects.Loans.Logging
     {
         protected Condition(LogEntryType entryType) : base(entryType) { }
 
-        public string ID { get; set; }
+        public string ID { get; set; } = Guid.NewGuid().ToString();
         public string Title { get; set; }
         public string Description { get; set; }
     }
