@@ -589,10 +589,12 @@ namespace A
 					}
 						else if ( c <= ',' || c == '/' || c == ':' || c == ';' || c == '<' || c == '=' || c == '>' || c == '[' || c == '\\' || c == ']' || c == '^' || c == '\'' || c == ',' || c == '+' || c >= '{' )
 					{
-						// The (byte) cast keeps only the low 8 bits, so characters above 255 lose
-						// information and cannot be decoded back to the same value.
-						byte b = (byte)c;
-						encodedString += "%" + b.ToString("X").PadLeft(2, '0');
+						// Characters above 255 take the four-digit form "%uXXXX", which decodeString
+						// reads back.
+						if ( c > 255 )
+							encodedString += "%u" + ((int)c).ToString("X4");
+						else
+							encodedString += "%" + ((int)c).ToString("X").PadLeft(2, '0');
 					}
 					else
 						encodedString += c;
@@ -623,12 +625,14 @@ namespace A
 						decodedString += " ";
 					else if ( c == '%' )
 					{
+						// "%uXXXX" holds a character above 255.
+						bool wide = ( i + 1 < value.Length && value[i + 1] == 'u' );
 						try
 						{
 							// Incomplete or invalid escapes such as "%G1", or a '%' at the end of
-							// the string, are dropped silently. The two characters after the '%'
-							// are still skipped below.
-							string hex = value.Substring(i + 1, 2);
+							// the string, are dropped silently. The escape's characters after the
+							// '%' are still skipped below.
+							string hex = wide ? value.Substring(i + 2, 4) : value.Substring(i + 1, 2);
 							int dec = Convert.ToInt32(hex, 16);
 							char ascii = (char)dec;
 							decodedString += ascii;
@@ -637,7 +641,7 @@ namespace A
 						{
 						} // Eat any exceptions.
 
-						i += 2;
+						i += wide ? 5 : 2;
 					}
 					else
 						decodedString += c;
@@ -1164,10 +1168,6 @@ namespace A
 			string	text,
 			int		nLoops )
 		{
-			// Clearing first means a later failure leaves the clipboard empty rather than holding
-			// stale data.
-			Clipboard.Clear();
-
 			bool found	= false;
 			// The clipboard can be briefly locked by another process. Each failed attempt pumps
 			// messages and waits 20 ms before retrying, so with nLoops of 0 nothing is copied and
@@ -1176,6 +1176,9 @@ namespace A
 			{
 				try
 				{
+					// Clearing first means a later failure leaves the clipboard empty rather than
+					// holding stale data; a clipboard held by another process is retried here too.
+					Clipboard.Clear();
 					Clipboard.SetText( text , TextDataFormat.Text ) ;
 					found = true;
 				}
@@ -1262,9 +1265,8 @@ namespace A
 			try
 			{
 				int port = Convert.ToInt32(tcpPort);
-				// Only non-privileged ports are accepted. The value 65535 itself is rejected
-				// because the upper bound is exclusive.
-				if (port > 1023 && port < 65535)
+				// Only non-privileged ports are accepted, up to 65535 itself.
+				if (port > 1023 && port <= 65535)
 					return true;
 			}
 			catch
@@ -1688,9 +1690,9 @@ namespace A
 			data = data.Replace("\n", ";crlf;");
 			data = data.Replace(">", "&gt;");
 			data = data.Replace("<", "&lt;");
-			// An apostrophe is stored as "&quot;", while real double quotes are doubled in CSV
-			// style.
-			data = data.Replace("'", "&quot;");
+			// An apostrophe is stored as "&#39", as encodeHTML writes it and decodeXML reads it,
+			// while real double quotes are doubled in CSV style.
+			data = data.Replace("'", "&#39");
 			data = data.Replace("\"", "\"\"");
 
 			if ( data.Contains(","))

@@ -28,8 +28,11 @@ namespace A
         /// </summary>
         public void i()
         {
-            StopTimer();  // turn off timer
-            WriteLog();   // write current log file 
+            lock (this)
+            {
+                StopTimer();  // turn off timer
+                WriteLog();   // write current log file 
+            }
         }
 
         /// <summary>

@@ -115,12 +115,13 @@ namespace A
 
             int totalWidth = colTitle.Width + colDescription.Width + colChanges.Width;
             int listWidth = lvChanges.Size.Width;   // width for listview
-            // Changes keeps its width; Title is scaled and Description takes the rest. Example:
-            // list 788, columns 300+300+140=740 gives ratio 648/740, Title 262 and Description
-            // 386.
+            // Changes keeps its width and is removed from both totals; Title is scaled and
+            // Description takes the rest. Example: list 788, columns 300+300+140=740 gives ratio
+            // 648/600, Title 324 and Description 324.
             if (totalWidth != listWidth)
             {
                 lvChanges.BeginUpdate();
+                totalWidth -= colChanges.Width;
                 listWidth -= colChanges.Width;
 
                 // Floor on the divisor, so zero or near-zero column widths cannot blow up the
@@ -133,7 +134,7 @@ namespace A
                 if (w < 20) w = 20;
                 colTitle.Width = w;
 
-                colDescription.Width = listWidth - colTitle.Width;
+                colDescription.Width = Math.Max(20, listWidth - colTitle.Width);
 
                 lvChanges.EndUpdate();
             }

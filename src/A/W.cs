@@ -323,9 +323,10 @@ namespace A
                 if (w < 20) w = 20;
                 this.hdr_priorValue.Width = w;
 
-                // The new value column takes whatever width is left, so the columns always add up
-                // exactly to the list width despite rounding.
-                this.hdr_newValue.Width = this.lvChanges.Width - this.hdr_field.Width - this.hdr_priorValue.Width - this.hdr_Updated.Width;
+                // The new value column takes whatever width is left, so the columns add up exactly
+                // to the list width despite rounding; in a list too narrow for that it keeps 20
+                // pixels, as the others do, and the columns run past the list's width.
+                this.hdr_newValue.Width = Math.Max(20, this.lvChanges.Width - this.hdr_field.Width - this.hdr_priorValue.Width - this.hdr_Updated.Width);
                 this.lvChanges.EndUpdate();
             }
         }
@@ -606,6 +607,15 @@ namespace A
         /// </summary>
         private void LogEntryUpdateSummary(EllieMae.Encompass.BusinessObjects.Loans.Logging.LogEntry logEntry, ChangeTracker.ChangeKind action)
         {
+            // Log entry events can arrive on a separate thread, as field changes do; the summaries
+            // and the counts are updated on the form's thread.
+            if (this.InvokeRequired)
+            {
+                MethodInvoker method = delegate { LogEntryUpdateSummary(logEntry, action); };
+                this.BeginInvoke(method);
+                return;
+            }
+
             if ((logEntry.EntryType == LogEntryType.TrackedDocument))       // Tracked Document
             {
                 TrackedDocument tracknDoc = (TrackedDocument)logEntry;

@@ -167,8 +167,8 @@ namespace A
 
                 double ratio = (1.0 * listWidth) / totalWidth;
                 int w = (int)(ratio * colFieldId.Width);
-                // Each scaled column keeps at least 20 pixels; in a very narrow list these
-                // minimums can leave Description narrow or at zero.
+                // Each column keeps at least 20 pixels, Description too, so in a very narrow list
+                // the columns can run past its width.
                 if (w < 20) w = 20;
                 colFieldId.Width = w;
 
@@ -180,7 +180,7 @@ namespace A
                 if (w < 20) w = 20;
                 colCurrentValue.Width = w;
 
-                colDescription.Width = listWidth - colFieldId.Width - colInitialValue.Width - colCurrentValue.Width;
+                colDescription.Width = Math.Max(20, listWidth - colFieldId.Width - colInitialValue.Width - colCurrentValue.Width);
 
                 lvChanges.EndUpdate();
             }

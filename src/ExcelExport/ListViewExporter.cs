@@ -175,10 +175,9 @@ namespace ExcelExport
          {
             if (excel != null)
                ((IDisposable)excel).Dispose();
+            // Also after a failure, so no tracked object is left holding Excel.
+            ComObjectProxy.ReleaseAllTracked();
          }
-         // Reached only when no exception escapes. After a failure the tracked objects are not
-         // released here.
-         ComObjectProxy.ReleaseAllTracked();
 
       }
 

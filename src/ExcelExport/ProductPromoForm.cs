@@ -36,6 +36,9 @@ namespace ExcelExport
 			if (disposing && components != null) {
 				components.Dispose();
 			}
+			if (disposing && productImage != null) {
+				productImage.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 #endregion

@@ -71,8 +71,8 @@ namespace LoanMonitorPopup
 			if (!focused && afterFocusedText != null) { focused = this.FocusItem(afterFocusedText); }
 		}
 		/// <summary>
-		/// Matches by prefix and ignores case, so "12" also matches "123"; the first match in list
-		/// order is selected, focused and scrolled into view.
+		/// Matches the whole text and ignores case, so "12" does not match "123"; the first match in
+		/// list order is selected, focused and scrolled into view.
 		/// </summary>
 		bool SelectItem(string text)
 		{
@@ -84,7 +84,7 @@ namespace LoanMonitorPopup
 					while (enumerator.MoveNext())
 					{
 						ListViewItem item = (ListViewItem)enumerator.Current;
-						if (item.Text.StartsWith(text, StringComparison.CurrentCultureIgnoreCase))
+						if (string.Equals(item.Text, text, StringComparison.CurrentCultureIgnoreCase))
 						{
 							item.Selected = true;
 							item.Focused = true;
@@ -111,7 +111,7 @@ namespace LoanMonitorPopup
 					while (enumerator.MoveNext())
 					{
 						ListViewItem item = (ListViewItem)enumerator.Current;
-						if (item.Text.StartsWith(text, StringComparison.CurrentCultureIgnoreCase))
+						if (string.Equals(item.Text, text, StringComparison.CurrentCultureIgnoreCase))
 						{
 							// A failure while setting focus is swallowed and still counts as
 							// focused, so the fallback text is not tried.

@@ -59,14 +59,22 @@ namespace LoanMonitorPopup1.Tests
                 m.Loan.AddLogEntry(new PreliminaryCondition { ID = "C1", Title = "Paystubs", Description = "Two months" });
                 string title = null;
                 List<string> rows = null;
+                int titleWidth = 0, descriptionWidth = 0;
                 Ui.WithDialogs(() => Ui.Call(m.W, "linkDocs_LinkClicked", null, null), f =>
                 {
                     title = f.Text;
                     rows = Ui.Rows(Ui.Get<ListView>(f, "lvChanges"));
+                    // A resize keeps Changes and shares the rest between Title and Description as before.
+                    ColumnHeader titleColumn = Ui.Get<ColumnHeader>(f, "colTitle"), descriptionColumn = Ui.Get<ColumnHeader>(f, "colDescription");
+                    titleColumn.Width = descriptionColumn.Width = 200;
+                    Ui.Call(f, "ResizeColumns");
+                    titleWidth = titleColumn.Width;
+                    descriptionWidth = descriptionColumn.Width;
                     return DialogResult.Cancel;
                 });
                 Assert.Equal("Changed Documents", title);
                 Assert.Equal(new[] { "Appraisal|Full appraisal|Added Changed" }, rows);
+                Assert.InRange(descriptionWidth - titleWidth, 0, 1);
             }
         }
 

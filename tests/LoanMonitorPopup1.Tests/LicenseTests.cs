@@ -101,6 +101,7 @@ namespace LoanMonitorPopup1.Tests
                 var error = Assert.Throws<System.Reflection.TargetInvocationException>(() => Ui.Call(form, "linkPayment_LinkClicked", null, null));
                 Assert.IsType<System.ComponentModel.Win32Exception>(error.InnerException);
                 Assert.Equal("a+b%2Bc%26", A.NS.encodeString("a b+c&"));
+                Assert.Equal("5 \u20AC", A.NS.decodeString(A.NS.encodeString("5 \u20AC")));
             }
         }
     }
