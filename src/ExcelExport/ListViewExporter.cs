@@ -164,10 +164,10 @@ namespace ExcelExport
             {
                // Runs even when filling the sheet failed, so Excel is always left visible with the
                // workbook open.
-               excel.WindowState = A.ExcelWindowState.Normal;
+               excel.WindowState = LoanMonitorPopup1.ExcelWindowState.Normal;
                excel.Visible = true;
-               excel.WindowState = A.ExcelWindowState.Minimized;
-               excel.WindowState = A.ExcelWindowState.Normal;
+               excel.WindowState = LoanMonitorPopup1.ExcelWindowState.Minimized;
+               excel.WindowState = LoanMonitorPopup1.ExcelWindowState.Normal;
             }
 
          }

@@ -10,18 +10,18 @@ namespace LoanMonitorPopup1
     [EllieMae.Encompass.ComponentModel.Plugin]
     public class EncompassPlugin
     {
-        private A.S monitor = null;
+        private S monitor = null;
 
         public EncompassPlugin()
         {
-            monitor = new A.S();
+            monitor = new S();
         }
     }
 }
 
 // ---------------------------------------------------------
 
-namespace A
+namespace LoanMonitorPopup1
 {
     public class S
     {

@@ -11,8 +11,8 @@ namespace LoanMonitorPopup1.Tests
         {
             using (Monitor m = new Monitor())
             {
-                A.CtrlFieldID id = Ui.Get<A.CtrlFieldID>(m.W, "ctrlFieldID");
-                A.CtrlFieldID value = Ui.Get<A.CtrlFieldID>(m.W, "ctrlFieldValue");
+                CtrlFieldID id = Ui.Get<CtrlFieldID>(m.W, "ctrlFieldID");
+                CtrlFieldID value = Ui.Get<CtrlFieldID>(m.W, "ctrlFieldValue");
                 id.Value = "NOPE";
                 Assert.StartsWith("ERROR: ", value.Value);
                 Assert.Equal(Color.FromArgb(240, 0, 0), value.BoxColor);

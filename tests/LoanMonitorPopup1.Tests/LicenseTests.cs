@@ -8,16 +8,16 @@ namespace LoanMonitorPopup1.Tests
 {
     public class LicenseTests
     {
-        static A.FrmLicense ShowLicenseDialog(Session session)
+        static FrmLicense ShowLicenseDialog(Session session)
         {
-            A.LicenseManager._GetLicense1Key = null;
-            A.FrmLicense form = new A.FrmLicense(session);
+            LicenseManager._GetLicense1Key = null;
+            FrmLicense form = new FrmLicense(session);
             form.Show();
             Ui.Pump();
             return form;
         }
 
-        static string Status(A.FrmLicense form, string key)
+        static string Status(FrmLicense form, string key)
         {
             Ui.Get<TextBox>(form, "txtLicenseKey").Text = key;
             return Ui.Get<Label>(form, "lblLicenseExpires").Text;
@@ -26,7 +26,7 @@ namespace LoanMonitorPopup1.Tests
         [Fact]
         public void DialogShowsClientAndFollowsTheTypedKey()
         {
-            using (A.FrmLicense form = ShowLicenseDialog(Ui.NewSession()))
+            using (FrmLicense form = ShowLicenseDialog(Ui.NewSession()))
             {
                 Assert.Equal("LoanMonitorPopup1 License Key - 3011234567", form.Text);
                 Assert.Equal("local license key will be required", Status(form, "local"));
@@ -39,9 +39,9 @@ namespace LoanMonitorPopup1.Tests
         public void SaveValidatesAKeyAndStoresLocal()
         {
             Session session = Ui.NewSession();
-            string localPath = A.LicenseManager.GetLocalLicensePath(session);
+            string localPath = LicenseManager.GetLocalLicensePath(session);
             File.Delete(localPath);
-            using (A.FrmLicense form = ShowLicenseDialog(session))
+            using (FrmLicense form = ShowLicenseDialog(session))
             {
                 Button save = Ui.Get<Button>(form, "btnSave");
                 Ui.Get<TextBox>(form, "txtLicenseKey").Text = "0123456789ABCDEF0123456789ABCDEF";
@@ -60,7 +60,7 @@ namespace LoanMonitorPopup1.Tests
         [Fact]
         public void TrialRequestShowsTheSessionAndReportsTheUnreachableServer()
         {
-            using (A.FrmLicense form = ShowLicenseDialog(Ui.NewSession()))
+            using (FrmLicense form = ShowLicenseDialog(Ui.NewSession()))
             {
                 Form request = null;
                 string admins = null;
@@ -78,13 +78,13 @@ namespace LoanMonitorPopup1.Tests
         [Fact]
         public void AboutShowsProductVersionAndKey()
         {
-            using (A.FrmLicense form = ShowLicenseDialog(Ui.NewSession()))
+            using (FrmLicense form = ShowLicenseDialog(Ui.NewSession()))
             {
                 Ui.Get<TextBox>(form, "txtLicenseKey").Text = "LOCAL";
                 string version = null, key = null;
                 Ui.WithDialogs(() => Ui.Call(form, "linkAbout_LinkClicked", null, null),
                     f => { version = Ui.Get<Label>(f, "lblVersion").Text; key = Ui.Get<Label>(f, "lblLicenseKey").Text; return DialogResult.Cancel; });
-                Assert.Equal("Version " + typeof(A.NS).Assembly.GetName().Version, version);
+                Assert.Equal("Version " + typeof(NS).Assembly.GetName().Version, version);
                 Assert.Equal("License Key: ", key);
             }
         }
@@ -92,7 +92,7 @@ namespace LoanMonitorPopup1.Tests
         [Fact]
         public void ExtensionLinkOpensTheExtensionPageForATypedKey()
         {
-            using (A.FrmLicense form = ShowLicenseDialog(Ui.NewSession()))
+            using (FrmLicense form = ShowLicenseDialog(Ui.NewSession()))
             {
                 Assert.False(Ui.Get<LinkLabel>(form, "linkPurchase").Enabled);
                 Status(form, "0123456789ABCDEF0123456789ABCDEF");
@@ -100,8 +100,8 @@ namespace LoanMonitorPopup1.Tests
                 // No browser here: Process.Start is reached and finds nothing to open the page with.
                 var error = Assert.Throws<System.Reflection.TargetInvocationException>(() => Ui.Call(form, "linkPayment_LinkClicked", null, null));
                 Assert.IsType<System.ComponentModel.Win32Exception>(error.InnerException);
-                Assert.Equal("a+b%2Bc%26", A.NS.encodeString("a b+c&"));
-                Assert.Equal("5 \u20AC", A.NS.decodeString(A.NS.encodeString("5 \u20AC")));
+                Assert.Equal("a+b%2Bc%26", NS.encodeString("a b+c&"));
+                Assert.Equal("5 \u20AC", NS.decodeString(NS.encodeString("5 \u20AC")));
             }
         }
     }

@@ -46,7 +46,7 @@ namespace LoanMonitorPopup1.Tests
         {
             File.WriteAllText(Ui.LogFile, "");
             Session session = Ui.NewSession();
-            File.Delete(A.LicenseManager.GetLocalLicensePath(session));
+            File.Delete(LicenseManager.GetLocalLicensePath(session));
             session.DataExchange.SaveCustomDataObject("LoanMonitorPopup1LicenseKey.txt", new EllieMae.Encompass.BusinessObjects.DataObject(Encoding.UTF8.GetBytes("LOCAL")));
             Assert.Empty(StartPlugin(session));
         }

@@ -28,7 +28,7 @@ namespace LoanMonitorPopup1.Tests
                 new[] { "1109", "Loan Amount", "DECIMAL_2" }, new[] { "1401", "Loan Program", "STRING" }, new[] { "CALCREQUIRED", "Calculation Required", "YN" } })
                 session.Loans.FieldDescriptors.Add(f[0], f[1], f[2]);
             EncompassApplication.Session = session;
-            A.LicenseManager._GetLicense1Key = null;
+            LicenseManager._GetLicense1Key = null;
             return session;
         }
 
@@ -57,7 +57,7 @@ namespace LoanMonitorPopup1.Tests
             workPanel = (Panel)Add(parent, new Panel(), "workPanel", "");
             main.Show();
             Pump();
-            A.S.j = main;
+            S.j = main;
             return main;
         }
 
@@ -70,11 +70,11 @@ namespace LoanMonitorPopup1.Tests
         }
 
         /// <summary>Creates the monitor window for the open loan as S.OnLoanOpened does.</summary>
-        public static A.W OpenMonitor(Loan loan)
+        public static W OpenMonitor(Loan loan)
         {
             EncompassApplication.OpenLoan(loan);
-            A.W w = new A.W(EncompassApplication.CurrentLoan);
-            w.Show(A.S.j);
+            W w = new W(EncompassApplication.CurrentLoan);
+            w.Show(S.j);
             Pump();
             return w;
         }
@@ -169,7 +169,7 @@ namespace LoanMonitorPopup1.Tests
         {
             int count = 0;
             foreach (Form f in Application.OpenForms)
-                if (f is A.W)
+                if (f is W)
                     count++;
             return count;
         }
@@ -182,7 +182,7 @@ namespace LoanMonitorPopup1.Tests
         public readonly Loan Loan;
         public readonly Form Main;
         public readonly Panel Work;
-        public readonly A.W W;
+        public readonly W W;
 
         public Monitor(bool logFile = true)
         {

@@ -19,6 +19,8 @@ namespace BelroRen.GetLicense1Svc
 	}
 }
 
+// The licence server's contract (GetLicense1Soap) names its message types in namespace A, and their
+// data contract namespace follows it, so they keep it.
 namespace A
 {
 	/// <summary>

@@ -26,7 +26,7 @@ namespace COMWRAP.Excel
 		/// This uses the shared enum, so Excel must return one of its three members. Any other
 		/// value arrives as an unnamed enum value.
 		/// </summary>
-		A.ExcelWindowState WindowState { get; set; }
+		LoanMonitorPopup1.ExcelWindowState WindowState { get; set; }
 
 		Workbooks Workbooks { get; }
 
@@ -284,7 +284,7 @@ namespace COMWRAP.Excel
 		/// This sets the state of one window only. The Application.WindowState property sets the
 		/// state of Excel's main frame, and the two can differ.
 		/// </summary>
-		A.ExcelWindowState WindowState { get; set; }
+		LoanMonitorPopup1.ExcelWindowState WindowState { get; set; }
 
 		object Zoom { get; set; }
 
@@ -334,7 +334,7 @@ namespace COMWRAP.Excel
 
 		bool EnableAutoRecover { get; set; }
 
-		void ExportAsFixedFormat(A.Q Type, object Filename, object Quality, object IncludeDocProperties, object IgnorePrintAreas, object From, object To, object OpenAfterPublish, object FixedFormatExtClassPtr);
+		void ExportAsFixedFormat(LoanMonitorPopup1.Q Type, object Filename, object Quality, object IncludeDocProperties, object IgnorePrintAreas, object From, object To, object OpenAfterPublish, object FixedFormatExtClassPtr);
 	}
 
 	public interface Workbooks
@@ -398,6 +398,6 @@ namespace COMWRAP.Excel
 
 		void SetBackgroundPicture(string Filename);
 
-		void ExportAsFixedFormat(A.Q Type, object Filename, object Quality, object IncludeDocProperties, object IgnorePrintAreas, object From, object To, object OpenAfterPublish, object FixedFormatExtClassPtr);
+		void ExportAsFixedFormat(LoanMonitorPopup1.Q Type, object Filename, object Quality, object IncludeDocProperties, object IgnorePrintAreas, object From, object To, object OpenAfterPublish, object FixedFormatExtClassPtr);
 	}
 }

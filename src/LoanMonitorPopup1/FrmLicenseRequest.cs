@@ -1,8 +1,9 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using A;
 
-namespace A
+namespace LoanMonitorPopup1
 {
 	/// <summary>
 	/// Trial or licence key reminder request. Send asks the licence server; a key in its reply goes

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 
-namespace A
+namespace LoanMonitorPopup1
 {
     internal partial class LicenseKeyDecoder {
         internal static string DecodeLicenseKey(string responseKey, byte expectedKeyID, byte expectedProductCode, out string clientID, out string prodID, out DateTime expirationDate){

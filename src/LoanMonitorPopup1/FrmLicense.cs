@@ -5,7 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
-namespace A
+namespace LoanMonitorPopup1
 {
 	internal class FrmLicense : System.Windows.Forms.Form
 	{

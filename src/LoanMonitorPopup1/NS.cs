@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Timers;
 
-namespace A
+namespace LoanMonitorPopup1
 {
     /// <summary>
     /// Buffers log text in memory and appends it to the file at logPath about 0.2 seconds after the

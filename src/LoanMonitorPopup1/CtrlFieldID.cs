@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace A
+namespace LoanMonitorPopup1
 {
 	/// <summary>
 	/// Bordered text box of the field value panel; the text sits between the top and bottom

@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using ExcelExport;
 using LoanMonitorPopup;
 
-namespace A
+namespace LoanMonitorPopup1
 {
     public partial class V : Form
     {

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms ;
 
-namespace A
+namespace LoanMonitorPopup1
 {
 	/// <summary>
 	/// Summary description for AS.

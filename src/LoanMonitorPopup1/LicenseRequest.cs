@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using EllieMae.Encompass.BusinessObjects.Users;
 using EllieMae.Encompass.Client;
 
-namespace A
+namespace LoanMonitorPopup1
 {
     internal class LicenseRequest {
         internal string OrderDetail = "";

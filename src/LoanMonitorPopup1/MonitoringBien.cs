@@ -1,4 +1,4 @@
-namespace A
+namespace LoanMonitorPopup1
 {
 	/// <summary>
 	/// Excel reads and writes these values directly through the WindowState properties, so each

@@ -11,7 +11,7 @@ using System.Drawing;
 using ExcelExport;
 using LoanMonitorPopup;
 
-namespace A
+namespace LoanMonitorPopup1
 {
     public partial class W : Form
     {

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace A
+namespace LoanMonitorPopup1
 {
 	/// <summary>
 	/// Product name, version and licence key.

@@ -1,7 +1,7 @@
 using EllieMae.Encompass.BusinessObjects.Loans;
 using System.Windows.Forms;
 
-namespace A
+namespace LoanMonitorPopup1
 {
     public partial class V : Form
     {

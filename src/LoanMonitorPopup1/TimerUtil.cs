@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace A
+namespace LoanMonitorPopup1
 {
 	/// <summary>
 	/// One-shot timers whose handler runs on a control's thread.

@@ -2,7 +2,7 @@ using EllieMae.Encompass.BusinessObjects.Loans;
 using System.Windows.Forms;
 using ExcelExport;
 
-namespace A
+namespace LoanMonitorPopup1
 {
     public partial class Z : Form
     {

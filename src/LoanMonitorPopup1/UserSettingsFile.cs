@@ -3,7 +3,7 @@ using System.IO;
 
 using EllieMae.Encompass.BusinessObjects.Users;
 
-namespace A
+namespace LoanMonitorPopup1
 {
     /// <summary>
     /// A text file of the given name kept for one Encompass user in the application-data folder.

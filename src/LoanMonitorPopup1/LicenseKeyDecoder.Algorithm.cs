@@ -1,7 +1,7 @@
 using System;
 using System.Security.Cryptography;
 
-namespace A
+namespace LoanMonitorPopup1
 {
     internal partial class LicenseKeyDecoder {
         // The vendor's key and IV are not part of this project and none is made up: the algorithm

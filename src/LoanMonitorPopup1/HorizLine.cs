@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace A
+namespace LoanMonitorPopup1
 {
 	/// <summary>
 	/// Etched horizontal line, 2 pixels high, that separates parts of a dialog.

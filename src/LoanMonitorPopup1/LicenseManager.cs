@@ -9,8 +9,9 @@ using System.Xml;
 
 using EllieMae.Encompass.BusinessObjects;
 using EllieMae.Encompass.Client;
+using A;
 
-namespace A
+namespace LoanMonitorPopup1
 {
     internal class LicenseManager {
         internal const string GetLicense1bURL = "https://www.license-vendor.example/Licenses/GetLicense1.asmx";

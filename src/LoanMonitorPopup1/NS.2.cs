@@ -10,7 +10,7 @@ using System.Threading;
 using System.Runtime.InteropServices;
 using System.Text;
 
-namespace A
+namespace LoanMonitorPopup1
 {
 	/// <summary>
 	/// Exchange 1 utilities.
