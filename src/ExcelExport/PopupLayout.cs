@@ -26,13 +26,13 @@ namespace ExcelExport
 		}
 
 		/// <summary>
-		/// Only an owned popup is moved. The owner must be a W, and its lvChanges list sets the
-		/// vertical span.
+		/// Only an owned popup is moved. The owner must be a FrmMainMonitor, and its lvChanges list
+		/// sets the vertical span.
 		/// </summary>
 		public static void PositionPopup(Form popup)
 		{
 			if (popup.Owner != null) {
-				W w = (W)(object)popup.Owner;
+				FrmMainMonitor w = (FrmMainMonitor)(object)popup.Owner;
 				Screen s = Screen.FromControl(popup.Owner);
 				Rectangle r = s.WorkingArea;
 				Point topLeft = w.PointToScreen(w.lvChanges.Location);

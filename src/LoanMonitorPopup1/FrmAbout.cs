@@ -25,7 +25,7 @@ namespace LoanMonitorPopup1
 			this.lblProduct.SetBounds(12, 12, 400, 22);
 			this.lblProduct.Text = "LoanMonitorPopup1";
 			this.lblVersion.SetBounds(12, 40, 400, 18);
-			this.lblVersion.Text = "Version " + NS.getVersion();
+			this.lblVersion.Text = "Version " + Misc.getVersion();
 			this.lblLicenseKey.SetBounds(12, 62, 400, 18);
 			this.lblLicenseKey.Text = "License Key: " + licenseKey;
 			this.btnClose.SetBounds(322, 92, 90, 27);

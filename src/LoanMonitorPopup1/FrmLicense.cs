@@ -188,7 +188,7 @@ namespace LoanMonitorPopup1
 		#region private void linkTrial_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		private void linkTrial_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e) {
             string s = null;
-            using (new AS(this, this.linkTrial))
+            using (new WaitCursor(this, this.linkTrial))
             {
                 try {
                     LicenseRequest frm = new LicenseRequest(this.Session);
@@ -199,7 +199,7 @@ namespace LoanMonitorPopup1
                     }
                 }
                 catch (Exception ex) {
-                    NS.showErrorAlert("ERROR: " + ex.ToString());
+                    Misc.showErrorAlert("ERROR: " + ex.ToString());
                 }
             }
 
@@ -213,7 +213,7 @@ namespace LoanMonitorPopup1
 		#region private void linkForgot_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		private void linkForgot_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e) {
             string s = null;
-            using (new AS(this, this.linkForgot))
+            using (new WaitCursor(this, this.linkForgot))
             {
                 try {
                     LicenseRequest frm = new LicenseRequest(this.Session);
@@ -224,7 +224,7 @@ namespace LoanMonitorPopup1
                     }
                 }
                 catch (Exception ex) {
-                    NS.showErrorAlert("ERROR: " + ex.ToString());
+                    Misc.showErrorAlert("ERROR: " + ex.ToString());
                 }
             }
 
@@ -244,7 +244,7 @@ namespace LoanMonitorPopup1
 
 		#region private void linkPayment_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		private void linkPayment_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e) {
-            Process.Start("https://www.license-vendor.example/Payments/LicenseExtension?Key=" + NS.encodeString(this.txtLicenseKey.Text.Trim()));
+            Process.Start("https://www.license-vendor.example/Payments/LicenseExtension?Key=" + Misc.encodeString(this.txtLicenseKey.Text.Trim()));
         }
 		#endregion
 
@@ -260,7 +260,7 @@ namespace LoanMonitorPopup1
 		#region private void btnSave_Click(object sender, System.EventArgs e)
 		private void btnSave_Click(object sender, System.EventArgs e) {
             try {
-                using (new AS(this, this.btnSave)) {
+                using (new WaitCursor(this, this.btnSave)) {
                     string s = this.txtLicenseKey.Text.Trim();
                     if (string.Equals(s, "LOCAL", StringComparison.OrdinalIgnoreCase)) {
                         // update local file
@@ -272,7 +272,7 @@ namespace LoanMonitorPopup1
                                 string directoryPath = Path.GetDirectoryName(localPath);
                                 if (Directory.Exists(directoryPath) == false)
                                     Directory.CreateDirectory(directoryPath);
-                                NS.writeFile(localPath, "");
+                                Misc.writeFile(localPath, "");
                                 this.License_Key = "Enter Local License Key";
                                 this.FrmLicense_Load();
                                 return;
@@ -286,7 +286,7 @@ namespace LoanMonitorPopup1
                     // validate license key
                     string message = LicenseManager.ValidateLicenseKey(this.Session, s);
                     if (message != null) {
-                        NS.showErrorAlert(message);
+                        Misc.showErrorAlert(message);
                         return;
                     }
 
@@ -295,7 +295,7 @@ namespace LoanMonitorPopup1
                 }
             }
             catch (Exception ex) {
-                NS.showErrorAlert("Error: " + ex.ToString());
+                Misc.showErrorAlert("Error: " + ex.ToString());
             }
         }
         #endregion

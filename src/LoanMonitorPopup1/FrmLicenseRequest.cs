@@ -81,7 +81,7 @@ namespace LoanMonitorPopup1
 		}
 
 		private void btnSend_Click(object sender, System.EventArgs e) {
-			using (new AS(this, this.btnSend)) {
+			using (new WaitCursor(this, this.btnSend)) {
 				try {
 					this.request.CompanyName = this.txtCompany.Text.Trim();
 					this.request.UserName = this.txtUserName.Text.Trim();
@@ -108,9 +108,9 @@ namespace LoanMonitorPopup1
 					this.DialogResult = System.Windows.Forms.DialogResult.OK;
 				}
 				catch (Exception ex) {
-					// As in NS.Do, the inner exception tells the cause (the server cannot be reached).
+					// As in Misc.Do, the inner exception tells the cause (the server cannot be reached).
 					Exception cause = ex.InnerException != null ? ex.InnerException : ex;
-					NS.showErrorAlert("Cannot send the license request: " + cause.Message);
+					Misc.showErrorAlert("Cannot send the license request: " + cause.Message);
 				}
 			}
 		}

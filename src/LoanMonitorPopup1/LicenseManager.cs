@@ -51,7 +51,7 @@ namespace LoanMonitorPopup1
                 string fullLicensePath = LicenseManager.GetLocalLicensePath(session);
                 if (File.Exists(fullLicensePath)) {
                     // return content of local file
-                    LicenseManager._GetLicense1Key = NS.readFile(fullLicensePath);
+                    LicenseManager._GetLicense1Key = Misc.readFile(fullLicensePath);
                 }
                 else {
                     DataObject gl1LicenseKey = session.DataExchange.GetCustomDataObject("LoanMonitorPopup1LicenseKey.txt");
@@ -69,7 +69,7 @@ namespace LoanMonitorPopup1
         internal static void SetLicenseKey(Session session, string s) {
             string localPath = LicenseManager.GetLocalLicensePath(session);
             if (File.Exists(localPath)){
-                NS.writeFile(localPath, s);
+                Misc.writeFile(localPath, s);
             }
             else {
                 // save global in Encompass
@@ -166,14 +166,14 @@ namespace LoanMonitorPopup1
                 versInfoA.Sort();
                 string versionInfo = string.Join("\r\n", versInfoA.ToArray()).Trim();
 
-                string appVersionInfo = "VERSION\t" + NS.getVersion() + "\r\n" + versionInfo;
+                string appVersionInfo = "VERSION\t" + Misc.getVersion() + "\r\n" + versionInfo;
                 if (!string.Equals(curLicenseData, appVersionInfo, StringComparison.OrdinalIgnoreCase)) {
                     GetLicense1Client l1Client = GetLicense1PortClient();
                     try {
                         BelroRen.GetLicense1Svc.GetLicense1Version data = new BelroRen.GetLicense1Svc.GetLicense1Version();
                         data.EncompassClientID = session.ClientID;
                         data.ProdID = "LM1";
-                        data.ProdVersion = NS.getVersion();
+                        data.ProdVersion = Misc.getVersion();
                         data.DllVersions = versionInfo;
                         if (sendToServer) {
                             data.UserName = user.FullName;
@@ -187,7 +187,7 @@ namespace LoanMonitorPopup1
                         string result = l1Client.GetLicense1(data);
                         if (result.StartsWith("MSG:")) {
                             propLicenses.SetData(result);
-                            NS.showInfoAlert(result.Substring(4));
+                            Misc.showInfoAlert(result.Substring(4));
                             return false;
                         }
                         else {
@@ -202,7 +202,7 @@ namespace LoanMonitorPopup1
                 return true;
             }
             catch (Exception ex) {
-                NS.showErrorAlert("ERROR: " + ex.ToString());
+                Misc.showErrorAlert("ERROR: " + ex.ToString());
                 return false;
             }
         }

@@ -54,14 +54,14 @@ namespace LoanMonitorPopup1
                                 }
                             }
                             catch (Exception ex) {
-                                NS.showErrorAlert("Cannot check admin user: " + ex.ToString());
+                                Misc.showErrorAlert("Cannot check admin user: " + ex.ToString());
                             }
                         }
                     }
                 }
             }
             catch (Exception ex) {
-                NS.showErrorAlert("Cannot check admin users: " + ex.ToString());
+                Misc.showErrorAlert("Cannot check admin users: " + ex.ToString());
             }
         }
 

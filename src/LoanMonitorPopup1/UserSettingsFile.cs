@@ -21,12 +21,12 @@ namespace LoanMonitorPopup1
         }
 
         internal string GetData() {
-            return NS.readFile(this.path);
+            return Misc.readFile(this.path);
         }
 
         internal void SetData(string data) {
             Directory.CreateDirectory(Path.GetDirectoryName(this.path));
-            NS.writeFile(this.path, data);
+            Misc.writeFile(this.path, data);
         }
     }
 }

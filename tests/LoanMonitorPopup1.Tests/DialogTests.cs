@@ -19,7 +19,7 @@ namespace LoanMonitorPopup1.Tests
                 m.Loan.Fields["36"].Value = "J";
                 List<string> rows = null, all = null;
                 string total = null;
-                Ui.WithDialogs(() => Ui.Call(m.W, "linkFields_LinkClicked", null, null), f =>
+                Ui.WithDialogs(() => Ui.Call(m.Window, "linkFields_LinkClicked", null, null), f =>
                 {
                     ListView list = Ui.Get<ListView>(f, "lvChanges");
                     rows = Ui.Rows(list);
@@ -60,7 +60,7 @@ namespace LoanMonitorPopup1.Tests
                 string title = null;
                 List<string> rows = null;
                 int titleWidth = 0, descriptionWidth = 0;
-                Ui.WithDialogs(() => Ui.Call(m.W, "linkDocs_LinkClicked", null, null), f =>
+                Ui.WithDialogs(() => Ui.Call(m.Window, "linkDocs_LinkClicked", null, null), f =>
                 {
                     title = f.Text;
                     rows = Ui.Rows(Ui.Get<ListView>(f, "lvChanges"));
@@ -95,7 +95,7 @@ namespace LoanMonitorPopup1.Tests
             using (Monitor m = new Monitor())
             {
                 m.Loan.Fields["4000"].Value = "Jane";
-                List<string> seen = Ui.WithDialogs(Ui.Get<Button>(m.W, "btnExcelExport").PerformClick, Ui.Ok);
+                List<string> seen = Ui.WithDialogs(Ui.Get<Button>(m.Window, "btnExcelExport").PerformClick, Ui.Ok);
                 Assert.Single(seen);
                 Assert.StartsWith("Error: ", seen[0]);
             }
@@ -107,7 +107,7 @@ namespace LoanMonitorPopup1.Tests
             using (Monitor m = new Monitor())
             {
                 Size size = Size.Empty;
-                Ui.WithDialogs(() => Ui.Call(m.W, "linkLoanDebugger_LinkClicked", null, null), f =>
+                Ui.WithDialogs(() => Ui.Call(m.Window, "linkLoanDebugger_LinkClicked", null, null), f =>
                 {
                     size = Ui.Get<PictureBox>(f, "picProducts").Image.Size;
                     return DialogResult.Cancel;

@@ -11,8 +11,8 @@ namespace LoanMonitorPopup1.Tests
         {
             using (Monitor m = new Monitor())
             {
-                CtrlFieldID id = Ui.Get<CtrlFieldID>(m.W, "ctrlFieldID");
-                CtrlFieldID value = Ui.Get<CtrlFieldID>(m.W, "ctrlFieldValue");
+                CtrlFieldID id = Ui.Get<CtrlFieldID>(m.Window, "ctrlFieldID");
+                CtrlFieldID value = Ui.Get<CtrlFieldID>(m.Window, "ctrlFieldValue");
                 id.Value = "NOPE";
                 Assert.StartsWith("ERROR: ", value.Value);
                 Assert.Equal(Color.FromArgb(240, 0, 0), value.BoxColor);
@@ -21,7 +21,7 @@ namespace LoanMonitorPopup1.Tests
                 Assert.Equal(SystemColors.Window, value.BoxColor);
 
                 value.Value = "Jones";
-                Ui.Get<Button>(m.W, "btnSaveField").PerformClick();
+                Ui.Get<Button>(m.Window, "btnSaveField").PerformClick();
                 Assert.Equal("Jones", m.Loan.Fields["4002"].FormattedValue);
                 Assert.Equal(new[] { "4002|Smith|Jones|B" }, m.Rows);
             }
@@ -34,7 +34,7 @@ namespace LoanMonitorPopup1.Tests
             {
                 m.Loan.Fields["4000"].Value = "Jane";
                 Ui.Pump(500);
-                Button clear = Ui.Get<Button>(m.W, "btnClear");
+                Button clear = Ui.Get<Button>(m.Window, "btnClear");
                 Assert.Equal(new[] { "Clear list?" }, Ui.WithDialogs(clear.PerformClick, Ui.No));
                 Assert.Single(m.Rows);
                 Ui.WithDialogs(clear.PerformClick, Ui.Yes);
@@ -50,20 +50,20 @@ namespace LoanMonitorPopup1.Tests
             {
                 m.Loan.Fields["4000"].Value = "Jane";
                 m.Loan.Commit();
-                ListViewItem field = m.W.lvChanges.Items[0];
-                Label descr = Ui.Get<Label>(m.W, "lblFieldDescr");
-                Ui.Call(m.W, "lvChangesMouseHover", null, new ListViewItemMouseHoverEventArgs(field));
+                ListViewItem field = m.Window.lvChanges.Items[0];
+                Label descr = Ui.Get<Label>(m.Window, "lblFieldDescr");
+                Ui.Call(m.Window, "lvChangesMouseHover", null, new ListViewItemMouseHoverEventArgs(field));
                 Assert.Equal("STRING - Borrower First Name", descr.Text);
                 Assert.Equal(Color.FromArgb(255, 240, 100), field.BackColor);
-                Ui.Call(m.W, "lvChangesMouseHover", null, new ListViewItemMouseHoverEventArgs(m.W.lvChanges.Items[1]));
+                Ui.Call(m.Window, "lvChangesMouseHover", null, new ListViewItemMouseHoverEventArgs(m.Window.lvChanges.Items[1]));
                 Assert.Equal("", descr.Text);
                 Assert.Equal(Color.FromArgb(210, 255, 230), field.BackColor);
 
                 field.Selected = true;
-                Ui.Call(m.W, "lvChanges_Click", null, null);
+                Ui.Call(m.Window, "lvChanges_Click", null, null);
                 Assert.Equal(Color.FromArgb(255, 220, 210), field.BackColor);
                 Assert.Equal(Color.FromArgb(210, 255, 230), field.SubItems[1].BackColor);
-                Ui.Call(m.W, "lvChanges_MouseLeave", null, null);
+                Ui.Call(m.Window, "lvChanges_MouseLeave", null, null);
                 Assert.False(descr.Visible);
             }
         }

@@ -84,7 +84,7 @@ namespace LoanMonitorPopup1.Tests
                 string version = null, key = null;
                 Ui.WithDialogs(() => Ui.Call(form, "linkAbout_LinkClicked", null, null),
                     f => { version = Ui.Get<Label>(f, "lblVersion").Text; key = Ui.Get<Label>(f, "lblLicenseKey").Text; return DialogResult.Cancel; });
-                Assert.Equal("Version " + typeof(NS).Assembly.GetName().Version, version);
+                Assert.Equal("Version " + typeof(Misc).Assembly.GetName().Version, version);
                 Assert.Equal("License Key: ", key);
             }
         }
@@ -100,8 +100,8 @@ namespace LoanMonitorPopup1.Tests
                 // No browser here: Process.Start is reached and finds nothing to open the page with.
                 var error = Assert.Throws<System.Reflection.TargetInvocationException>(() => Ui.Call(form, "linkPayment_LinkClicked", null, null));
                 Assert.IsType<System.ComponentModel.Win32Exception>(error.InnerException);
-                Assert.Equal("a+b%2Bc%26", NS.encodeString("a b+c&"));
-                Assert.Equal("5 \u20AC", NS.decodeString(NS.encodeString("5 \u20AC")));
+                Assert.Equal("a+b%2Bc%26", Misc.encodeString("a b+c&"));
+                Assert.Equal("5 \u20AC", Misc.decodeString(Misc.encodeString("5 \u20AC")));
             }
         }
     }

@@ -43,7 +43,7 @@ namespace LoanMonitorPopup1.Tests
                 Ui.Pump(400);
                 m.Loan.Fields["1401"].Value = "30 yr";
                 m.Loan.Fields["364"].Value = "L200";
-                Assert.Equal(Color.FromArgb(255, 255, 220), m.W.lvChanges.Items[5].BackColor);
+                Assert.Equal(Color.FromArgb(255, 255, 220), m.Window.lvChanges.Items[5].BackColor);
                 Assert.Equal(Color.FromArgb(245, 245, 245), m.LastBackColor);
             }
         }
@@ -55,7 +55,7 @@ namespace LoanMonitorPopup1.Tests
             {
                 m.Loan.Fields["364"].Value = "L200";
                 m.Loan.Fields["4002"].Value = new string('x', 150);
-                Assert.Equal("LoanMon - L200 - " + new string('x', 150), m.W.Text);
+                Assert.Equal("LoanMon - L200 - " + new string('x', 150), m.Window.Text);
                 Assert.Equal("4002|Smith|" + new string('x', 100) + "|B", m.LastRow);
             }
         }

@@ -20,7 +20,7 @@ namespace LoanMonitorPopup1.Tests
             {
                 Loan loan = Ui.NewLoan(Ui.NewSession());
                 EncompassApplication.OpenLoan(loan);
-                W w = new W(loan);
+                FrmMainMonitor w = new FrmMainMonitor(loan);
                 Rectangle placed = Rectangle.Empty;
                 w.Load += delegate { placed = w.Bounds; };
                 w.Show(main);
@@ -60,11 +60,11 @@ namespace LoanMonitorPopup1.Tests
         {
             using (Monitor m = new Monitor())
             {
-                NS.SetWindowPos(m.W.Handle, IntPtr.Zero, 300, 200, 0, 0, NS.SWP_NOSIZE);
-                int frame = NS.GetPosX(m.W.Handle) - 300;
+                Misc.SetWindowPos(m.Window.Handle, IntPtr.Zero, 300, 200, 0, 0, Misc.SWP_NOSIZE);
+                int frame = Misc.GetPosX(m.Window.Handle) - 300;
                 m.Main.Location = new Point(m.Main.Left + 40, m.Main.Top);
                 Ui.Pump(200);
-                Assert.Equal(frame, NS.GetPosX(m.W.Handle));
+                Assert.Equal(frame, Misc.GetPosX(m.Window.Handle));
             }
         }
 
@@ -76,7 +76,7 @@ namespace LoanMonitorPopup1.Tests
             using (Form main = Ui.NewMainWindow(out work))
             {
                 Loan loan = Ui.NewLoan(Ui.NewSession());
-                S s = (S)FormatterServices.GetUninitializedObject(typeof(S));
+                LoanMonitor s = (LoanMonitor)FormatterServices.GetUninitializedObject(typeof(LoanMonitor));
                 EncompassApplication.OpenLoan(loan);
                 Ui.Call(s, "OnLoanOpened", null, EventArgs.Empty);
                 Ui.Pump();

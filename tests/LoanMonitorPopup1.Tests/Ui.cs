@@ -57,7 +57,7 @@ namespace LoanMonitorPopup1.Tests
             workPanel = (Panel)Add(parent, new Panel(), "workPanel", "");
             main.Show();
             Pump();
-            S.j = main;
+            LoanMonitor.j = main;
             return main;
         }
 
@@ -69,12 +69,12 @@ namespace LoanMonitorPopup1.Tests
             return child;
         }
 
-        /// <summary>Creates the monitor window for the open loan as S.OnLoanOpened does.</summary>
-        public static W OpenMonitor(Loan loan)
+        /// <summary>Creates the monitor window for the open loan as LoanMonitor.OnLoanOpened does.</summary>
+        public static FrmMainMonitor OpenMonitor(Loan loan)
         {
             EncompassApplication.OpenLoan(loan);
-            W w = new W(EncompassApplication.CurrentLoan);
-            w.Show(S.j);
+            FrmMainMonitor w = new FrmMainMonitor(EncompassApplication.CurrentLoan);
+            w.Show(LoanMonitor.j);
             Pump();
             return w;
         }
@@ -169,20 +169,20 @@ namespace LoanMonitorPopup1.Tests
         {
             int count = 0;
             foreach (Form f in Application.OpenForms)
-                if (f is W)
+                if (f is FrmMainMonitor)
                     count++;
             return count;
         }
     }
 
-    /// <summary>A monitor window open on a loan, behind the licence check, as S.OnLoanOpened makes it.</summary>
+    /// <summary>A monitor window open on a loan, behind the licence check, as LoanMonitor.OnLoanOpened makes it.</summary>
     sealed class Monitor : IDisposable
     {
         public readonly Session Session;
         public readonly Loan Loan;
         public readonly Form Main;
         public readonly Panel Work;
-        public readonly W W;
+        public readonly FrmMainMonitor Window;
 
         public Monitor(bool logFile = true)
         {
@@ -193,18 +193,18 @@ namespace LoanMonitorPopup1.Tests
             Session = Ui.NewSession();
             Loan = Ui.NewLoan(Session);
             Main = Ui.NewMainWindow(out Work);
-            W = Ui.OpenMonitor(Loan);
+            Window = Ui.OpenMonitor(Loan);
         }
 
-        public List<string> Rows { get { return Ui.Rows(W.lvChanges); } }
+        public List<string> Rows { get { return Ui.Rows(Window.lvChanges); } }
         public string LastRow { get { return Rows[Rows.Count - 1]; } }
-        public System.Drawing.Color LastBackColor { get { return W.lvChanges.Items[W.lvChanges.Items.Count - 1].BackColor; } }
-        public string Link(string name) { return Ui.Get<LinkLabel>(W, name).Text; }
+        public System.Drawing.Color LastBackColor { get { return Window.lvChanges.Items[Window.lvChanges.Items.Count - 1].BackColor; } }
+        public string Link(string name) { return Ui.Get<LinkLabel>(Window, name).Text; }
 
         public void Dispose()
         {
-            if (!W.IsDisposed)
-                W.Close();
+            if (!Window.IsDisposed)
+                Window.Close();
             Main.Close();
             Ui.Pump();
         }

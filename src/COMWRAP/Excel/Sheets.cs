@@ -334,7 +334,7 @@ namespace COMWRAP.Excel
 
 		bool EnableAutoRecover { get; set; }
 
-		void ExportAsFixedFormat(LoanMonitorPopup1.Q Type, object Filename, object Quality, object IncludeDocProperties, object IgnorePrintAreas, object From, object To, object OpenAfterPublish, object FixedFormatExtClassPtr);
+		void ExportAsFixedFormat(LoanMonitorPopup1.XlFixedFormatType Type, object Filename, object Quality, object IncludeDocProperties, object IgnorePrintAreas, object From, object To, object OpenAfterPublish, object FixedFormatExtClassPtr);
 	}
 
 	public interface Workbooks
@@ -398,6 +398,6 @@ namespace COMWRAP.Excel
 
 		void SetBackgroundPicture(string Filename);
 
-		void ExportAsFixedFormat(LoanMonitorPopup1.Q Type, object Filename, object Quality, object IncludeDocProperties, object IgnorePrintAreas, object From, object To, object OpenAfterPublish, object FixedFormatExtClassPtr);
+		void ExportAsFixedFormat(LoanMonitorPopup1.XlFixedFormatType Type, object Filename, object Quality, object IncludeDocProperties, object IgnorePrintAreas, object From, object To, object OpenAfterPublish, object FixedFormatExtClassPtr);
 	}
 }

@@ -10,14 +10,14 @@ namespace LoanMonitorPopup1
     /// Buffers log text in memory and appends it to the file at logPath about 0.2 seconds after the
     /// first unflushed entry, so bursts of entries cost one file write.
     /// </summary>
-    class C
+    class StatusData
     {
         private string logPath = null;
         private StringBuilder buffer = null;
         private DateTime lastLogged = DateTime.MaxValue;  // last time entry was logged
         private System.Timers.Timer timer = null; // timer to log entries
 
-        public C(string path)
+        public StatusData(string path)
         {
             logPath = path;
             buffer = new StringBuilder(); 

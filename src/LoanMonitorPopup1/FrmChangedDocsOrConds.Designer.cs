@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace LoanMonitorPopup1
 {
-    public partial class V : Form
+    public partial class FrmChangedDocsOrConds : Form
     {
         private Button btnClose;
         private Button btnExport;

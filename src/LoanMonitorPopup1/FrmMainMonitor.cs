@@ -13,7 +13,7 @@ using LoanMonitorPopup;
 
 namespace LoanMonitorPopup1
 {
-    public partial class W : Form
+    public partial class FrmMainMonitor : Form
     {
         #region fields
 
@@ -44,7 +44,7 @@ namespace LoanMonitorPopup1
         string pipelinePrevGUID = "";
         bool bFirstLock = true;
 
-        C dLog = null;
+        StatusData dLog = null;
         #endregion
 
         #region componenets
@@ -86,18 +86,18 @@ namespace LoanMonitorPopup1
 
 
         #region Form Stuff
-        public W()
+        public FrmMainMonitor()
         {
             InitializeComponent();
         }
 
-        public W(Loan loan)
+        public FrmMainMonitor(Loan loan)
         {
             EncLoan = loan;
 
             InitializeComponent();
 
-            W.SetDoubleBuffered(lvChanges, true);
+            FrmMainMonitor.SetDoubleBuffered(lvChanges, true);
         }
         /// <summary>
         /// DoubleBuffered is a protected property, so it is set through reflection to reduce
@@ -123,7 +123,7 @@ namespace LoanMonitorPopup1
                     fieldDescr.LoadFieldSets();
                 }
 
-                dLog = new C(@"C:\EncompassLog\LoanMonitor.txt");
+                dLog = new StatusData(@"C:\EncompassLog\LoanMonitor.txt");
 
                 // The log line and title read fields "4000" and "4002" straight from the loan.
                 string text = EncLoan.LoanName + " " + EncLoan.Fields["4000"].FormattedValue + " " + EncLoan.Fields["4002"].FormattedValue;
@@ -134,8 +134,8 @@ namespace LoanMonitorPopup1
 
                 // Place the form at the bottom right of the pipeline's screen
                 System.Windows.Forms.Screen screen = System.Windows.Forms.Screen.PrimaryScreen;
-                if (S.j != null)
-                    screen = System.Windows.Forms.Screen.FromControl(S.j);
+                if (LoanMonitor.j != null)
+                    screen = System.Windows.Forms.Screen.FromControl(LoanMonitor.j);
 
                 Rectangle workingArea = screen.WorkingArea;
                 // The window takes 85% of the working area width of the screen holding the
@@ -175,8 +175,8 @@ namespace LoanMonitorPopup1
                 this.GetChangedFormData();
 
                 // Keep this form next to the pipeline form when it moves
-                if (S.j != null)
-                    S.j.Move += new EventHandler(this.pipelineForm_Move_Event);
+                if (LoanMonitor.j != null)
+                    LoanMonitor.j.Move += new EventHandler(this.pipelineForm_Move_Event);
 
                 this.lblFieldDescr.Location = new Point(this.lvChanges.Left, this.lvChanges.Bottom + 1);
                 this.lblFieldDescr.Size = new Size(this.lvChanges.Width, this.ClientSize.Height - this.lvChanges.Bottom - 2);
@@ -188,7 +188,7 @@ namespace LoanMonitorPopup1
             }
             catch (Exception e1)
             {
-                NS.showErrorAlert("Error: " + e1.ToString());
+                Misc.showErrorAlert("Error: " + e1.ToString());
             }
         }
 
@@ -201,8 +201,8 @@ namespace LoanMonitorPopup1
         {
             this.Log("Loan Closed " + EncLoan.LoanName);
 
-            if (S.j != null)
-                S.j.Move -= new EventHandler(this.pipelineForm_Move_Event);
+            if (LoanMonitor.j != null)
+                LoanMonitor.j.Move -= new EventHandler(this.pipelineForm_Move_Event);
 
             try
             {
@@ -340,13 +340,13 @@ namespace LoanMonitorPopup1
         /// </summary>
         private void InitMenus()
         {
-            W form = this;
+            FrmMainMonitor form = this;
             bool lockTaken = false;
             try
             {
                 System.Threading.Monitor.Enter(form, ref lockTaken);
                 this.CancelMenuCheckTimer();
-                this.timer1 = TimerUtil.InitTimer((Control)S.j, new TimerUtil.ElapsedHandler(this.MenuCheckTimer_Timer_Event));
+                this.timer1 = TimerUtil.InitTimer((Control)LoanMonitor.j, new TimerUtil.ElapsedHandler(this.MenuCheckTimer_Timer_Event));
             }
             finally
             {
@@ -360,7 +360,7 @@ namespace LoanMonitorPopup1
         /// </summary>
         private void CancelMenuCheckTimer()
         {
-            W form = this;
+            FrmMainMonitor form = this;
             bool lockTaken = false;
             try
             {
@@ -397,7 +397,7 @@ namespace LoanMonitorPopup1
         /// </summary>
         private void MenuCheckTimer_Timer_Event(object sender, System.Timers.ElapsedEventArgs e)
         {
-            W form = this;
+            FrmMainMonitor form = this;
             bool lockTaken = false;
             try
             {
@@ -414,7 +414,7 @@ namespace LoanMonitorPopup1
                 {
                     if (this.pnlWorkArea == null)        // Look for the loan work area panel
                     {
-                        System.Windows.Automation.AutomationElement encompassElement = System.Windows.Automation.AutomationElement.FromHandle(S.j.Handle);
+                        System.Windows.Automation.AutomationElement encompassElement = System.Windows.Automation.AutomationElement.FromHandle(LoanMonitor.j.Handle);
                         this.pnlWorkArea = (Panel)AutomationHelper.FindControlByPath(encompassElement, "mainPanel/MainScreen/pnlMain/tabControl/[Loan]/LoanPage/rightPanel/workPanel");
                         if (this.pnlWorkArea != null)
                         {
@@ -1089,19 +1089,19 @@ namespace LoanMonitorPopup1
 
         private void linkFields_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            Z form = new Z(EncLoan, changedFields);
+            FrmChangedFields form = new FrmChangedFields(EncLoan, changedFields);
             DialogResult result = form.ShowDialog(this);
         }
 
         private void linkDocs_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            V form = new V(dLog_Docs, "Changed Documents");
+            FrmChangedDocsOrConds form = new FrmChangedDocsOrConds(dLog_Docs, "Changed Documents");
             form.ShowDialog(this);
         }
 
         private void linkConds_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            V form = new V(dLog_Conds, "Changed Conditions");
+            FrmChangedDocsOrConds form = new FrmChangedDocsOrConds(dLog_Conds, "Changed Conditions");
             form.ShowDialog(this);
         }
 
@@ -1114,7 +1114,7 @@ namespace LoanMonitorPopup1
         {
             // Clearing removes only the rows shown; the changed field, document and condition
             // counts are kept.
-            DialogResult result = NS.askYesNoQuestion("Clear list?");
+            DialogResult result = Misc.askYesNoQuestion("Clear list?");
             if (result == System.Windows.Forms.DialogResult.Yes)
             {
                 this.lvChanges.Items.Clear();
@@ -1140,14 +1140,14 @@ namespace LoanMonitorPopup1
         {
             if (this.WindowState != FormWindowState.Minimized)
             {
-                if (S.j != null)
+                if (LoanMonitor.j != null)
                 {
-                    int locationPipeline = NS.GetPipelinePosX();
-                    int locationTool = NS.GetPosX(prevHWnd);
+                    int locationPipeline = Misc.GetPipelinePosX();
+                    int locationTool = Misc.GetPosX(prevHWnd);
 
                     if (locationPipeline != locationTool)
                     {
-                        NS.SetWindowPos(this.Handle, S.j.Handle, 0, 0, 0, 0, NS.SWP_NOOWNERZORDER | NS.SWP_NOSIZE | NS.SWP_NOZORDER);
+                        Misc.SetWindowPos(this.Handle, LoanMonitor.j.Handle, 0, 0, 0, 0, Misc.SWP_NOOWNERZORDER | Misc.SWP_NOSIZE | Misc.SWP_NOZORDER);
                     }
                 }
             }
@@ -1158,7 +1158,7 @@ namespace LoanMonitorPopup1
         private void tmrMoveChangeItem_Tick(object sender, EventArgs e)
         {
             prevHWnd = winhWnd;
-            winhWnd = NS.GetForegroundWindow();
+            winhWnd = Misc.GetForegroundWindow();
         }
 
         #endregion
@@ -1195,7 +1195,7 @@ namespace LoanMonitorPopup1
             }
             catch(Exception ex)
             {
-                NS.showErrorAlert("Cannot set value: " + ex.ToString());
+                Misc.showErrorAlert("Cannot set value: " + ex.ToString());
             }
         }
 
@@ -1312,7 +1312,7 @@ namespace LoanMonitorPopup1
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(W));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmMainMonitor));
             this.linkConds = new System.Windows.Forms.LinkLabel();
             this.linkDocs = new System.Windows.Forms.LinkLabel();
             this.label1 = new System.Windows.Forms.Label();
@@ -1579,7 +1579,7 @@ namespace LoanMonitorPopup1
             this.ctrlFieldValue.TabIndex = 1;
             this.ctrlFieldValue.Value = "";
             // 
-            // W
+            // FrmMainMonitor
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;

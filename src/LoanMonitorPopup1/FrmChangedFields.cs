@@ -12,14 +12,14 @@ using LoanMonitorPopup;
 
 namespace LoanMonitorPopup1
 {
-    public partial class Z : Form
+    public partial class FrmChangedFields : Form
     {
-        public Z()
+        public FrmChangedFields()
         {
             InitializeComponent();
         }
 
-        public Z(EllieMae.Encompass.BusinessObjects.Loans.Loan loan, ValueTracker changes)
+        public FrmChangedFields(EllieMae.Encompass.BusinessObjects.Loans.Loan loan, ValueTracker changes)
         {
             this.loan = loan;                      // current loan
             this.changes = changes;     // changes
@@ -45,7 +45,7 @@ namespace LoanMonitorPopup1
             }
             catch (Exception ex)
             {
-                NS.showErrorAlert("Error: " + ex.Message);
+                Misc.showErrorAlert("Error: " + ex.Message);
             }
         }
 
@@ -109,7 +109,7 @@ namespace LoanMonitorPopup1
 
                     int intNewIndex = lvChanges.Items.Count;
                     lstItem.Tag = intNewIndex.ToString();
-                    NS.setOddListViewColor(lstItem, lvChanges.Items.Count);
+                    Misc.setOddListViewColor(lstItem, lvChanges.Items.Count);
 
                     lvChanges.Items.Add(lstItem);
                 }
@@ -215,7 +215,7 @@ namespace LoanMonitorPopup1
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Z));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmChangedFields));
 
             this.lvChanges = new System.Windows.Forms.ListView();
             this.colFieldId = new System.Windows.Forms.ColumnHeader();

@@ -4,7 +4,7 @@ using ExcelExport;
 
 namespace LoanMonitorPopup1
 {
-    public partial class Z : Form
+    public partial class FrmChangedFields : Form
     {
         private EllieMae.Encompass.BusinessObjects.Loans.Loan loan = null;   // current loan
         private ValueTracker changes = null;  // fields that changed

@@ -10,18 +10,18 @@ using LoanMonitorPopup;
 
 namespace LoanMonitorPopup1
 {
-    public partial class V : Form
+    public partial class FrmChangedDocsOrConds : Form
     {
         private ChangeTracker changes = null;     // object of changes
         private string title = "";
         private System.ComponentModel.IContainer components = null;
 
-        public V()
+        public FrmChangedDocsOrConds()
         {
             InitializeComponent();
         }
 
-        public V(ChangeTracker changes, string title)
+        public FrmChangedDocsOrConds(ChangeTracker changes, string title)
         {
             this.changes = changes;      // changes
             this.title = title;
@@ -71,7 +71,7 @@ namespace LoanMonitorPopup1
                         // Tag holds the row's insertion position as text, taken before Add, so the
                         // first row is "0".
                         item.Tag = intNewIndex.ToString();
-                        NS.setOddListViewColor(item, lvChanges.Items.Count);
+                        Misc.setOddListViewColor(item, lvChanges.Items.Count);
 
                         lvChanges.Items.Add(item);
                     }
@@ -84,7 +84,7 @@ namespace LoanMonitorPopup1
             }
             catch (Exception ex)
             {
-                NS.showErrorAlert("Error: " + ex.Message);
+                Misc.showErrorAlert("Error: " + ex.Message);
             }
         }
 
@@ -164,7 +164,7 @@ namespace LoanMonitorPopup1
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(V));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmChangedDocsOrConds));
 
             this.btnClose = new System.Windows.Forms.Button();
             this.btnExport = new System.Windows.Forms.Button();

@@ -18,7 +18,7 @@ namespace LoanMonitorPopup1
 	/// <summary>
 	/// Excel's fixed-format export types, by their Excel numbers.
 	/// </summary>
-	public enum Q : int
+	public enum XlFixedFormatType : int
 	{
 		xlTypePDF = 0,
 		xlTypeXPS = 1

@@ -4,15 +4,15 @@ using System.Windows.Forms ;
 namespace LoanMonitorPopup1
 {
 	/// <summary>
-	/// Summary description for AS.
+	/// Summary description for WaitCursor.
 	/// </summary>
-	internal class AS : IDisposable
+	internal class WaitCursor : IDisposable
 	{
 		/// <summary>
 		/// Constructor
 		/// </summary>
 		/// <param name="a"></param>
-		public AS(
+		public WaitCursor(
 			Control a)
 			: this (a, null)
 		{
@@ -26,7 +26,7 @@ namespace LoanMonitorPopup1
 		/// </summary>
 		/// <param name="a"></param>
 		/// <param name="b"></param>
-		public AS(
+		public WaitCursor(
 			Control a,
 			Control b)
 		{
@@ -72,7 +72,7 @@ namespace LoanMonitorPopup1
 		}
 
 		/// <summary>
-		/// Summary description for AS.
+		/// Summary description for WaitCursor.
 		/// </summary>
 		public void Dispose(
 			)

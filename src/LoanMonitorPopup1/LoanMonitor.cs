@@ -10,11 +10,11 @@ namespace LoanMonitorPopup1
     [EllieMae.Encompass.ComponentModel.Plugin]
     public class EncompassPlugin
     {
-        private S monitor = null;
+        private LoanMonitor monitor = null;
 
         public EncompassPlugin()
         {
-            monitor = new S();
+            monitor = new LoanMonitor();
         }
     }
 }
@@ -23,11 +23,11 @@ namespace LoanMonitorPopup1
 
 namespace LoanMonitorPopup1
 {
-    public class S
+    public class LoanMonitor
     {
-        private W watcher = null;
+        private FrmMainMonitor watcher = null;
 
-        public S()
+        public LoanMonitor()
         {
             // The form active while the plugin loads becomes the owner window for later messages;
             // if none is active the monitor never starts.
@@ -35,7 +35,7 @@ namespace LoanMonitorPopup1
 
             if (j == null)
             {
-                NS.showErrorAlert("LoanMonitorPopup1 cannot start.  Cannot resolve main Encompass Window.  Please contact IT Support.");
+                Misc.showErrorAlert("LoanMonitorPopup1 cannot start.  Cannot resolve main Encompass Window.  Please contact IT Support.");
                 return;
             }
 
@@ -73,7 +73,7 @@ namespace LoanMonitorPopup1
             // ends startup silently.
             if (LicenseRequest.HasPersona(EncompassApplication.Session.UserInfo, "admin"))
             {
-                System.Windows.Forms.DialogResult result = NS.askYesNoQuestion(
+                System.Windows.Forms.DialogResult result = Misc.askYesNoQuestion(
                     "LoanMonitorPopup1 cannot start.\r\n\r\n" +
                     licenseError +
                     "\r\n\r\nEnter new license key?");
@@ -104,7 +104,7 @@ namespace LoanMonitorPopup1
                 {
                     // Only one watcher is held; opening a loan without a close in between replaces
                     // it without releasing the old one.
-                    watcher = new W(EncompassApplication.CurrentLoan);
+                    watcher = new FrmMainMonitor(EncompassApplication.CurrentLoan);
                     watcher.Show(j);
                 }
             }

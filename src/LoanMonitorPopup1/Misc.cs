@@ -15,7 +15,7 @@ namespace LoanMonitorPopup1
 	/// <summary>
 	/// Exchange 1 utilities.
 	/// </summary>
-	internal class NS
+	internal class Misc
 	{
 		// For combo box action
 		private const int WM_GETTEXTLENGTH = 0x000E;
@@ -718,7 +718,7 @@ namespace LoanMonitorPopup1
 		public static string firstWord(
 			string text )
 		{
-			text = NS.trim(text);
+			text = Misc.trim(text);
 			int i = text.IndexOf(' ');
 
 			if ( i < 0 )
@@ -735,7 +735,7 @@ namespace LoanMonitorPopup1
 		public static string nextName(
 			string text )
 		{
-			string line = NS.firstWord(text);
+			string line = Misc.firstWord(text);
 			// Cutting happens only when i > 0, so a word that starts with '-' or '/' is returned
 			// whole. For example, "12/5" gives "12".
 			int i = line.IndexOfAny(new char[] {'-','/'});
@@ -954,7 +954,7 @@ namespace LoanMonitorPopup1
 		/// <returns></returns>
 		public static int GetPipelinePosX( )
 		{
-			return GetPosX(S.j.Handle);
+			return GetPosX(LoanMonitor.j.Handle);
 		}
 
 		/// <summary>
