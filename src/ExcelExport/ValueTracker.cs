@@ -23,28 +23,28 @@ namespace ExcelExport
 		}
 
 
-		public void RecordValue(string fieldName, string label, string value)
+		public void RecordValue(string fieldName, string priorValue, string newValue)
 		{
 			if (this.Entries.ContainsKey(fieldName)) {
 				ValueEntry existing = this.Entries[fieldName];
-				if (!string.Equals(existing.Value, label)) {
+				if (!string.Equals(existing.Value, priorValue)) {
 					// Once set, WasModified is never cleared by later calls.
 					existing.WasModified = true;
 				}
-				existing.Value = value;
+				existing.Value = newValue;
 			} else {
 				// The first value seen for a field never counts as a modification.
 				ValueEntry entry = new ValueEntry();
 				entry.FieldName = fieldName;
-				entry.Label = label;
-				entry.Value = value;
+				entry.InitialValue = priorValue;
+				entry.Value = newValue;
 				this.Entries.Add(fieldName, entry);
 			}
 		}
 		public class ValueEntry
 		{
 			public string FieldName = "";
-			public string Label = "";
+			public string InitialValue = "";
 			public string Value = "";
 			public bool WasModified = false;
 

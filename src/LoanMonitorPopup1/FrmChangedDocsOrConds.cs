@@ -29,7 +29,7 @@ namespace LoanMonitorPopup1
             InitializeComponent();
         }
 
-        private void V_Load(object sender, EventArgs e)
+        private void FrmChangedDocsOrConds_Load(object sender, EventArgs e)
         {
             try
             {
@@ -146,7 +146,7 @@ namespace LoanMonitorPopup1
         }
 
         // Export the list to Excel
-        private void H(object sender, EventArgs e)
+        private void btnExport_Click(object sender, EventArgs e)
         {
             ListViewExporter.ExportListView(lvChanges, new int[] { 40, 50, 25 });
         }
@@ -195,7 +195,7 @@ namespace LoanMonitorPopup1
             this.btnExport.TabIndex = 1;
             this.btnExport.Text = "   Export";
             this.btnExport.UseVisualStyleBackColor = true;
-            this.btnExport.Click += new System.EventHandler(this.H);
+            this.btnExport.Click += new System.EventHandler(this.btnExport_Click);
 
             this.lvChanges.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             
@@ -237,7 +237,7 @@ namespace LoanMonitorPopup1
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "DYNAMIC";
-            this.Load += new System.EventHandler(this.V_Load);
+            this.Load += new System.EventHandler(this.FrmChangedDocsOrConds_Load);
 
             this.ResumeLayout(false);
         }

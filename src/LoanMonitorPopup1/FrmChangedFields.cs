@@ -27,7 +27,7 @@ namespace LoanMonitorPopup1
             InitializeComponent();
         }
 
-        private void Z_Load(object sender, EventArgs e)
+        private void FrmChangedFields_Load(object sender, EventArgs e)
         {
             try
             {
@@ -68,7 +68,7 @@ namespace LoanMonitorPopup1
 
                 if (!show)
                 {
-                    if (fc.Label == fc.Value)
+                    if (fc.InitialValue == fc.Value)
                     {
                         add = false;
                     }
@@ -105,7 +105,7 @@ namespace LoanMonitorPopup1
 
                     // Column order must match the header order: ID, description, initial value,
                     // current value, and the BP Diff flag shown as Y.
-                    ListViewItem lstItem = new ListViewItem(new string[] { item.FieldName, strDescription, item.Label, item.Value, str });
+                    ListViewItem lstItem = new ListViewItem(new string[] { item.FieldName, strDescription, item.InitialValue, item.Value, str });
 
                     int intNewIndex = lvChanges.Items.Count;
                     lstItem.Tag = intNewIndex.ToString();
@@ -192,7 +192,7 @@ namespace LoanMonitorPopup1
         }
 
         // Export the list to Excel
-        private void H(object sender, EventArgs e)
+        private void btnExport_Click(object sender, EventArgs e)
         {
             ListViewExporter.ExportListView(lvChanges, new int[] { 20, 40, 30, 30, 8 });
         }
@@ -269,7 +269,7 @@ namespace LoanMonitorPopup1
             this.btnExport.TabIndex = 3;
             this.btnExport.Text = "   Export";
             this.btnExport.UseVisualStyleBackColor = true;
-            this.btnExport.Click += new System.EventHandler(this.H);
+            this.btnExport.Click += new System.EventHandler(this.btnExport_Click);
 
             this.btnClose.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
             this.btnClose.Location = new System.Drawing.Point(698, 538);
@@ -315,7 +315,7 @@ namespace LoanMonitorPopup1
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Text = "Changed Fields";
-            this.Load += new System.EventHandler(this.Z_Load);
+            this.Load += new System.EventHandler(this.FrmChangedFields_Load);
 
             this.ResumeLayout(false);
             this.PerformLayout();

@@ -107,12 +107,12 @@ namespace LoanMonitorPopup1
         }
 		#endregion
 
-		#region private void setLicenseDate(string C, System.Drawing.Color S, bool showTrial, bool showPurchase)
-		private void setLicenseDate(string C, System.Drawing.Color S, bool showTrial, bool showPurchase)
+		#region private void setLicenseDate(string text, System.Drawing.Color color, bool showTrial, bool showPurchase)
+		private void setLicenseDate(string text, System.Drawing.Color color, bool showTrial, bool showPurchase)
 		{
 			this.lblLicenseExpires.Visible = true;
-			this.lblLicenseExpires.Text = C;
-			this.lblLicenseExpires.ForeColor = S;
+			this.lblLicenseExpires.Text = text;
+			this.lblLicenseExpires.ForeColor = color;
 
 			this.lblTrial.Enabled = showTrial;
 			this.linkTrial.Enabled = showTrial;

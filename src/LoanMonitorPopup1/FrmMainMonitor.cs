@@ -36,12 +36,12 @@ namespace LoanMonitorPopup1
         Panel pnlWorkArea = null;
         Control currentTitlePanel = null;
 
-        System.Timers.Timer timer1 = null;
-        int timer1count = 0;
+        System.Timers.Timer menuCheckTimer = null;
+        int menuCheckCount = 0;
 
         bool loanOpening = false;
         DateTime dtDelayRestart = DateTime.MinValue;
-        string pipelinePrevGUID = "";
+        string pipelinePrevFolder = "";
         bool bFirstLock = true;
 
         StatusData dLog = null;
@@ -109,7 +109,7 @@ namespace LoanMonitorPopup1
             pi.SetValue(c, value, null);
         }
 
-        private void frmHelp_Load(object sender, EventArgs e)
+        private void FrmMainMonitor_Load(object sender, EventArgs e)
         {
             try
             {
@@ -130,12 +130,12 @@ namespace LoanMonitorPopup1
                 this.Log("Loan Opened: " + text.Trim() );
 
                 // Holds the current loan folder, used as the "from" folder of the next move event.
-                this.pipelinePrevGUID = EncLoan.LoanFolder;
+                this.pipelinePrevFolder = EncLoan.LoanFolder;
 
                 // Place the form at the bottom right of the pipeline's screen
                 System.Windows.Forms.Screen screen = System.Windows.Forms.Screen.PrimaryScreen;
-                if (LoanMonitor.j != null)
-                    screen = System.Windows.Forms.Screen.FromControl(LoanMonitor.j);
+                if (LoanMonitor.pipelineForm != null)
+                    screen = System.Windows.Forms.Screen.FromControl(LoanMonitor.pipelineForm);
 
                 Rectangle workingArea = screen.WorkingArea;
                 // The window takes 85% of the working area width of the screen holding the
@@ -175,8 +175,8 @@ namespace LoanMonitorPopup1
                 this.GetChangedFormData();
 
                 // Keep this form next to the pipeline form when it moves
-                if (LoanMonitor.j != null)
-                    LoanMonitor.j.Move += new EventHandler(this.pipelineForm_Move_Event);
+                if (LoanMonitor.pipelineForm != null)
+                    LoanMonitor.pipelineForm.Move += new EventHandler(this.pipelineForm_Move_Event);
 
                 this.lblFieldDescr.Location = new Point(this.lvChanges.Left, this.lvChanges.Bottom + 1);
                 this.lblFieldDescr.Size = new Size(this.lvChanges.Width, this.ClientSize.Height - this.lvChanges.Bottom - 2);
@@ -197,12 +197,12 @@ namespace LoanMonitorPopup1
         /// pipeline form and the work area no longer call into this closed window. Each step is
         /// guarded so one failure does not skip the rest.
         /// </summary>
-        private void W_FormClosing(object sender, FormClosingEventArgs e)
+        private void FrmMainMonitor_FormClosing(object sender, FormClosingEventArgs e)
         {
             this.Log("Loan Closed " + EncLoan.LoanName);
 
-            if (LoanMonitor.j != null)
-                LoanMonitor.j.Move -= new EventHandler(this.pipelineForm_Move_Event);
+            if (LoanMonitor.pipelineForm != null)
+                LoanMonitor.pipelineForm.Move -= new EventHandler(this.pipelineForm_Move_Event);
 
             try
             {
@@ -261,7 +261,7 @@ namespace LoanMonitorPopup1
             try
             {
                 // The log file is closed last so the closing message above is still written.
-                dLog.i();
+                dLog.Close();
             }
             catch
             {
@@ -346,7 +346,7 @@ namespace LoanMonitorPopup1
             {
                 System.Threading.Monitor.Enter(form, ref lockTaken);
                 this.CancelMenuCheckTimer();
-                this.timer1 = TimerUtil.InitTimer((Control)LoanMonitor.j, new TimerUtil.ElapsedHandler(this.MenuCheckTimer_Timer_Event));
+                this.menuCheckTimer = TimerUtil.InitTimer((Control)LoanMonitor.pipelineForm, new TimerUtil.ElapsedHandler(this.MenuCheckTimer_Timer_Event));
             }
             finally
             {
@@ -365,23 +365,23 @@ namespace LoanMonitorPopup1
             try
             {
                 System.Threading.Monitor.Enter(form, ref lockTaken);
-                if (this.timer1 != null)
+                if (this.menuCheckTimer != null)
                 {
                     try
                     {
-                        this.timer1.Enabled = false;
+                        this.menuCheckTimer.Enabled = false;
                     }
                     catch
                     {
                     }
                     try
                     {
-                        this.timer1.Dispose();
+                        this.menuCheckTimer.Dispose();
                     }
                     catch
                     {
                     }
-                    this.timer1 = null;
+                    this.menuCheckTimer = null;
                 }
             }
             finally
@@ -402,10 +402,10 @@ namespace LoanMonitorPopup1
             try
             {
                 System.Threading.Monitor.Enter(form, ref lockTaken);
-                this.timer1count++;
+                this.menuCheckCount++;
                 // Stops polling after 20 ticks so the timer does not run for the life of the form
                 // when the panel never appears.
-                if (this.timer1count > 20)      // Quit trying after 20 attempts
+                if (this.menuCheckCount > 20)      // Quit trying after 20 attempts
                 {
                     this.CancelMenuCheckTimer();
                     return;
@@ -414,7 +414,7 @@ namespace LoanMonitorPopup1
                 {
                     if (this.pnlWorkArea == null)        // Look for the loan work area panel
                     {
-                        System.Windows.Automation.AutomationElement encompassElement = System.Windows.Automation.AutomationElement.FromHandle(LoanMonitor.j.Handle);
+                        System.Windows.Automation.AutomationElement encompassElement = System.Windows.Automation.AutomationElement.FromHandle(LoanMonitor.pipelineForm.Handle);
                         this.pnlWorkArea = (Panel)AutomationHelper.FindControlByPath(encompassElement, "mainPanel/MainScreen/pnlMain/tabControl/[Loan]/LoanPage/rightPanel/workPanel");
                         if (this.pnlWorkArea != null)
                         {
@@ -436,9 +436,9 @@ namespace LoanMonitorPopup1
                 }
                 // The timer is re-enabled after each failed attempt, so ticks cannot overlap while
                 // an automation lookup is still running.
-                if (this.timer1 != null)
+                if (this.menuCheckTimer != null)
                 {
-                    this.timer1.Enabled = true;
+                    this.menuCheckTimer.Enabled = true;
                 }
             }
             finally
@@ -714,8 +714,8 @@ namespace LoanMonitorPopup1
                 {
                     // Logs the previous and new folder, then remembers the new one, so the next
                     // move shows where the loan came from.
-                    LogGUIEntry("  Loan Moved", this.pipelinePrevGUID, e.LoanIdentity.LoanFolder, Color.FromArgb(240, 0, 0));
-                    this.pipelinePrevGUID = e.LoanIdentity.LoanFolder;
+                    LogGUIEntry("  Loan Moved", this.pipelinePrevFolder, e.LoanIdentity.LoanFolder, Color.FromArgb(240, 0, 0));
+                    this.pipelinePrevFolder = e.LoanIdentity.LoanFolder;
                 }
             }
         }
@@ -1050,20 +1050,20 @@ namespace LoanMonitorPopup1
         /// Turns a date held as an object into "label MM/dd/yy"; null or a value that is not a
         /// DateTime gives "not label".
         /// </summary>
-        private static string GetLogDateStr(string str1, object dateVal)
+        private static string GetLogDateStr(string label, object dateVal)
         {
             if (dateVal != null)
             {
                 try
                 {
-                    DateTime dateStr = (DateTime)dateVal;
-                    return (str1 + " " + dateStr.ToString("MM/dd/yy"));
+                    DateTime date = (DateTime)dateVal;
+                    return (label + " " + date.ToString("MM/dd/yy"));
                 }
                 catch
                 {
                 }
             }
-            return ("not " + str1);
+            return ("not " + label);
         }
 
         // Log to the event file
@@ -1072,7 +1072,7 @@ namespace LoanMonitorPopup1
             try
             {
                 int threadId = System.Threading.Thread.CurrentThread.ManagedThreadId;
-                dLog.i(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + "\t" + threadId + "\t" + message + "\r\n");
+                dLog.Info(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff") + "\t" + threadId + "\t" + message + "\r\n");
             }
             catch
             {
@@ -1140,14 +1140,14 @@ namespace LoanMonitorPopup1
         {
             if (this.WindowState != FormWindowState.Minimized)
             {
-                if (LoanMonitor.j != null)
+                if (LoanMonitor.pipelineForm != null)
                 {
                     int locationPipeline = Misc.GetPipelinePosX();
                     int locationTool = Misc.GetPosX(prevHWnd);
 
                     if (locationPipeline != locationTool)
                     {
-                        Misc.SetWindowPos(this.Handle, LoanMonitor.j.Handle, 0, 0, 0, 0, Misc.SWP_NOOWNERZORDER | Misc.SWP_NOSIZE | Misc.SWP_NOZORDER);
+                        Misc.SetWindowPos(this.Handle, LoanMonitor.pipelineForm.Handle, 0, 0, 0, 0, Misc.SWP_NOOWNERZORDER | Misc.SWP_NOSIZE | Misc.SWP_NOZORDER);
                     }
                 }
             }
@@ -1598,8 +1598,8 @@ namespace LoanMonitorPopup1
             this.Name = "FrmMainMonitor";
             this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
             this.Text = "Loan Monitor";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.W_FormClosing);
-            this.Load += new System.EventHandler(this.frmHelp_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FrmMainMonitor_FormClosing);
+            this.Load += new System.EventHandler(this.FrmMainMonitor_Load);
             this.splitContainer1.Panel1.ResumeLayout(false);
             this.splitContainer1.Panel1.PerformLayout();
             this.splitContainer1.Panel2.ResumeLayout(false);

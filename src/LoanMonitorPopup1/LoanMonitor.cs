@@ -31,9 +31,9 @@ namespace LoanMonitorPopup1
         {
             // The form active while the plugin loads becomes the owner window for later messages;
             // if none is active the monitor never starts.
-            j = System.Windows.Forms.Form.ActiveForm;
+            pipelineForm = System.Windows.Forms.Form.ActiveForm;
 
-            if (j == null)
+            if (pipelineForm == null)
             {
                 Misc.showErrorAlert("LoanMonitorPopup1 cannot start.  Cannot resolve main Encompass Window.  Please contact IT Support.");
                 return;
@@ -46,7 +46,7 @@ namespace LoanMonitorPopup1
             }
         }
 
-        public static System.Windows.Forms.Form j = null;  // Window messages display from
+        public static System.Windows.Forms.Form pipelineForm = null;  // Window messages display from
 
         private void Start()
         {
@@ -81,7 +81,7 @@ namespace LoanMonitorPopup1
                 if (result == System.Windows.Forms.DialogResult.Yes)
                 {
                     FrmLicense licenseInput = new FrmLicense(EncompassApplication.Session);
-                    licenseInput.ShowDialog(j);
+                    licenseInput.ShowDialog(pipelineForm);
                     // Recursion repeats the check after a new key, and the user can loop here
                     // until the key is valid or they answer No.
                     Start(); // redo check after input key
@@ -105,7 +105,7 @@ namespace LoanMonitorPopup1
                     // Only one watcher is held; opening a loan without a close in between replaces
                     // it without releasing the old one.
                     watcher = new FrmMainMonitor(EncompassApplication.CurrentLoan);
-                    watcher.Show(j);
+                    watcher.Show(pipelineForm);
                 }
             }
         }

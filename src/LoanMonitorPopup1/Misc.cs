@@ -954,7 +954,7 @@ namespace LoanMonitorPopup1
 		/// <returns></returns>
 		public static int GetPipelinePosX( )
 		{
-			return GetPosX(LoanMonitor.j.Handle);
+			return GetPosX(LoanMonitor.pipelineForm.Handle);
 		}
 
 		/// <summary>

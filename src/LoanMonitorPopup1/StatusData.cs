@@ -26,7 +26,7 @@ namespace LoanMonitorPopup1
         /// <summary>
         /// Flushes whatever is buffered right away and cancels any pending timer write.
         /// </summary>
-        public void i()
+        public void Close()
         {
             lock (this)
             {
@@ -39,7 +39,7 @@ namespace LoanMonitorPopup1
         /// Only the first entry after a flush starts the timer; later entries join the same pending
         /// write rather than delaying it.
         /// </summary>
-        public void i(string text) // add to log
+        public void Info(string text) // add to log
         {
             lock(this)
             {
@@ -86,7 +86,7 @@ namespace LoanMonitorPopup1
 
         private void OnTimerElapsed(object sender, ElapsedEventArgs e)
         {
-            // Runs on a thread-pool thread, so the lock keeps i(text) from appending while the
+            // Runs on a thread-pool thread, so the lock keeps Info(text) from appending while the
             // buffer is written and replaced.
             lock (this)
             {

@@ -11,10 +11,10 @@ namespace LoanMonitorPopup1
 		/// <summary>
 		/// Constructor
 		/// </summary>
-		/// <param name="a"></param>
+		/// <param name="control"></param>
 		public WaitCursor(
-			Control a)
-			: this (a, null)
+			Control control)
+			: this (control, null)
 		{
 		}
 
@@ -24,22 +24,22 @@ namespace LoanMonitorPopup1
 		/// <summary>
 		/// Constructor
 		/// </summary>
-		/// <param name="a"></param>
-		/// <param name="b"></param>
+		/// <param name="control"></param>
+		/// <param name="hideControl"></param>
 		public WaitCursor(
-			Control a,
-			Control b)
+			Control control,
+			Control hideControl)
 		{
-			m_control = a;
-			m_control2 = b;
+			m_control = control;
+			m_control2 = hideControl;
 
-			if ( a != null )
+			if ( control != null )
 			{
 				// Failures are swallowed because the control may already be disposed, and hiding
 				// the wait cursor must never break the work being wrapped.
 				try
 				{
-					a.Cursor = Cursors.WaitCursor;
+					control.Cursor = Cursors.WaitCursor;
 				}
 				catch
 				{

@@ -44,7 +44,7 @@ namespace LoanMonitorPopup1.Tests
             Assert.False(tracker.Entries["4000"].WasModified);
             tracker.RecordValue("4000", "Mary", "Ann");
             Assert.True(tracker.Entries["4000"].WasModified);
-            Assert.Equal("John", tracker.Entries["4000"].Label);
+            Assert.Equal("John", tracker.Entries["4000"].InitialValue);
             Assert.Equal("Ann", tracker.Entries["4000"].Value);
         }
 

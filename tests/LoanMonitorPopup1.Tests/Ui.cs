@@ -57,7 +57,7 @@ namespace LoanMonitorPopup1.Tests
             workPanel = (Panel)Add(parent, new Panel(), "workPanel", "");
             main.Show();
             Pump();
-            LoanMonitor.j = main;
+            LoanMonitor.pipelineForm = main;
             return main;
         }
 
@@ -74,7 +74,7 @@ namespace LoanMonitorPopup1.Tests
         {
             EncompassApplication.OpenLoan(loan);
             FrmMainMonitor w = new FrmMainMonitor(EncompassApplication.CurrentLoan);
-            w.Show(LoanMonitor.j);
+            w.Show(LoanMonitor.pipelineForm);
             Pump();
             return w;
         }
