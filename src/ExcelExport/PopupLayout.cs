@@ -32,7 +32,7 @@ namespace ExcelExport
 		public static void PositionPopup(Form popup)
 		{
 			if (popup.Owner != null) {
-				FrmMainMonitor w = (FrmMainMonitor)(object)popup.Owner;
+				FrmMainMonitor w = (FrmMainMonitor)popup.Owner;
 				Screen s = Screen.FromControl(popup.Owner);
 				Rectangle r = s.WorkingArea;
 				Point topLeft = w.PointToScreen(w.lvChanges.Location);

@@ -340,17 +340,16 @@ namespace LoanMonitorPopup1
         /// </summary>
         private void InitMenus()
         {
-            FrmMainMonitor form = this;
             bool lockTaken = false;
             try
             {
-                System.Threading.Monitor.Enter(form, ref lockTaken);
+                System.Threading.Monitor.Enter(this, ref lockTaken);
                 this.CancelMenuCheckTimer();
-                this.menuCheckTimer = TimerUtil.InitTimer((Control)LoanMonitor.pipelineForm, new TimerUtil.ElapsedHandler(this.MenuCheckTimer_Timer_Event));
+                this.menuCheckTimer = TimerUtil.InitTimer(LoanMonitor.pipelineForm, new TimerUtil.ElapsedHandler(this.MenuCheckTimer_Timer_Event));
             }
             finally
             {
-                if (lockTaken) System.Threading.Monitor.Exit(form);
+                if (lockTaken) System.Threading.Monitor.Exit(this);
             }
         }
 
@@ -360,11 +359,10 @@ namespace LoanMonitorPopup1
         /// </summary>
         private void CancelMenuCheckTimer()
         {
-            FrmMainMonitor form = this;
             bool lockTaken = false;
             try
             {
-                System.Threading.Monitor.Enter(form, ref lockTaken);
+                System.Threading.Monitor.Enter(this, ref lockTaken);
                 if (this.menuCheckTimer != null)
                 {
                     try
@@ -386,7 +384,7 @@ namespace LoanMonitorPopup1
             }
             finally
             {
-                if (lockTaken) System.Threading.Monitor.Exit(form);
+                if (lockTaken) System.Threading.Monitor.Exit(this);
             }
         }
 
@@ -397,11 +395,10 @@ namespace LoanMonitorPopup1
         /// </summary>
         private void MenuCheckTimer_Timer_Event(object sender, System.Timers.ElapsedEventArgs e)
         {
-            FrmMainMonitor form = this;
             bool lockTaken = false;
             try
             {
-                System.Threading.Monitor.Enter(form, ref lockTaken);
+                System.Threading.Monitor.Enter(this, ref lockTaken);
                 this.menuCheckCount++;
                 // Stops polling after 20 ticks so the timer does not run for the life of the form
                 // when the panel never appears.
@@ -443,7 +440,7 @@ namespace LoanMonitorPopup1
             }
             finally
             {
-                if (lockTaken) System.Threading.Monitor.Exit(form);
+                if (lockTaken) System.Threading.Monitor.Exit(this);
             }
         }
 
@@ -513,7 +510,7 @@ namespace LoanMonitorPopup1
             {
                 Log("Cross-thread");
                 MethodInvoker method = delegate { myLoan_EncFieldChange_Event(sender, e); };
-                IAsyncResult asyncInfo = this.BeginInvoke(method);
+                this.BeginInvoke(method);
                 return;
             }
 
@@ -544,14 +541,13 @@ namespace LoanMonitorPopup1
                 Log("Error: Null Event");
                 return;
             }
-            string fieldName1 = e.FieldID;
             if (e.FieldID == null)
             {
                 Log("Error: Null FieldID");
                 return;
             }
 
-            string fieldName = fieldName1.ToUpper().Trim();
+            string fieldName = e.FieldID.ToUpper().Trim();
             // These two fields feed the window title, so a change to either one rebuilds it.
             if ((fieldName == "364") || (fieldName == "4002"))
                 this.SetTitleText();
@@ -691,8 +687,7 @@ namespace LoanMonitorPopup1
                         }
                         else if (locks.Count > 1)
                         {
-                            int count = locks.Count;
-                            userName = count.ToString() + " users:";
+                            userName = locks.Count.ToString() + " users:";
                             System.Collections.IEnumerator lockIterator = locks.GetEnumerator();
                             while (lockIterator.MoveNext())
                             {
@@ -1090,7 +1085,7 @@ namespace LoanMonitorPopup1
         private void linkFields_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             FrmChangedFields form = new FrmChangedFields(EncLoan, changedFields);
-            DialogResult result = form.ShowDialog(this);
+            form.ShowDialog(this);
         }
 
         private void linkDocs_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
@@ -1202,7 +1197,7 @@ namespace LoanMonitorPopup1
         private void linkLoanDebugger_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             ProductPromoForm debugger = new ProductPromoForm();
-            DialogResult result = debugger.ShowDialog(this);
+            debugger.ShowDialog(this);
         }
 
         private void lvChanges_MouseDown(object sender, MouseEventArgs e)
