@@ -36,26 +36,27 @@ namespace ExcelExport
 
         public void LoadFieldSets()
         {
-            // s1 is the union of the three 1003 pages and se2 the union of the four URLA parts.
+            // fields1003 is the union of the three 1003 pages and fieldsUrla the union of the four URLA
+            // parts.
             // Both must be complete before the comparisons below.
-            HashSet<string> s1 = LoadFormFields("EncompassForm_1003Page1.txt");
+            HashSet<string> fields1003 = LoadFormFields("EncompassForm_1003Page1.txt");
 
             //Add the fields list from the page 2.
-            AddAllFields(s1, LoadFormFields("EncompassForm_1003Page2.txt"));
+            AddAllFields(fields1003, LoadFormFields("EncompassForm_1003Page2.txt"));
             //Add the fields list from the page 3.
-            AddAllFields(s1, LoadFormFields("EncompassForm_1003Page3.txt"));
+            AddAllFields(fields1003, LoadFormFields("EncompassForm_1003Page3.txt"));
 
-            HashSet<string> se2 = LoadFormFields("EncompassForm_1003URLAPart1.txt");
+            HashSet<string> fieldsUrla = LoadFormFields("EncompassForm_1003URLAPart1.txt");
 
             //Add the fields list from the part 2.
-            AddAllFields(se2, LoadFormFields("EncompassForm_1003URLAPart2.txt"));
+            AddAllFields(fieldsUrla, LoadFormFields("EncompassForm_1003URLAPart2.txt"));
             //Add the fields list from the part 3.
-            AddAllFields(se2, LoadFormFields("EncompassForm_1003URLAPart3.txt"));
+            AddAllFields(fieldsUrla, LoadFormFields("EncompassForm_1003URLAPart3.txt"));
             //Add the fields list from the part 4.
-            AddAllFields(se2, LoadFormFields("EncompassForm_1003URLAPart4.txt"));
+            AddAllFields(fieldsUrla, LoadFormFields("EncompassForm_1003URLAPart4.txt"));
 
             //This is the list of fields from the XLS form.
-            HashSet<string> xs = LoadFieldList("Encompass_URLA2020_XLS.txt");
+            HashSet<string> fieldsXls = LoadFieldList("Encompass_URLA2020_XLS.txt");
 
             //Both the 1003 and the URLA.
             this.fieldsInBoth = new HashSet<string>();
@@ -66,25 +67,25 @@ namespace ExcelExport
             //Only in the XLS.
             this.fieldsOnlyInXls = new HashSet<string>();
 
-            foreach (string s in s1) {
-                if (se2.Contains(s)) {
+            foreach (string s in fields1003) {
+                if (fieldsUrla.Contains(s)) {
                     fieldsInBoth.Add(s);
                 } else {
                     fieldsOnlyIn1003.Add(s);
                 }
             }
 
-            foreach (string s in se2) {
-                if (!s1.Contains(s)) {
+            foreach (string s in fieldsUrla) {
+                if (!fields1003.Contains(s)) {
                     this.fieldsOnlyInUrla.Add(s);
                 }
             }
 
             // XLS fields found on either form are already covered by the first three sets, so only
             // the rest are kept here.
-            foreach (string s in xs) {
-                if (!s1.Contains(s)) {
-                    if (!se2.Contains(s)) {
+            foreach (string s in fieldsXls) {
+                if (!fields1003.Contains(s)) {
+                    if (!fieldsUrla.Contains(s)) {
                         this.fieldsOnlyInXls.Add(s);
                     }
                 }
