@@ -108,7 +108,8 @@ namespace LoanMonitorPopup1
 					this.DialogResult = System.Windows.Forms.DialogResult.OK;
 				}
 				catch (Exception ex) {
-					// As in Misc.Do, the inner exception tells the cause (the server cannot be reached).
+					// As in Misc.showExceptionAlert, the inner exception tells the cause (the server cannot
+					// be reached).
 					Exception cause = ex.InnerException != null ? ex.InnerException : ex;
 					Misc.showErrorAlert("Cannot send the license request: " + cause.Message);
 				}

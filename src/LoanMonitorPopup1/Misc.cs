@@ -1638,7 +1638,7 @@ namespace LoanMonitorPopup1
 		/// Display exception.
 		/// </summary>
 		/// <param name="e"></param>
-		public static void Do(
+		public static void showExceptionAlert(
 			Exception e)
 		{
 			string message = e.Message;
